@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns the container on once the player's data has loaded.
+/// </summary>
+public class EnableObjectOnLoadFinished : MonoBehaviour {
+	
+	public GameObject _containerObject;
+	
+	void Start() 
+	{
+		// The handler is never removed, so it still runs after this object is destroyed.
+		PlayerData.Instance.ON_PLAYER_DATA_LOADED += OnPlayerDataLoaded;
+	}
+	
+	void OnPlayerDataLoaded()
+	{
+		_containerObject.SetActive(true);
+	}
+	
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Flamethrower : Skill
+{
+    public Flamethrower()
+    {
+    
+    }
+    
+    public override void Init()
+    {
+        base.Init();
+        _skillName = "N/A";
+        _isPassive = false;
+        _skillDescription = "N/A";
+        _iconResource = "mech_flamethrower";
+    }
+
+    public override string SpecForLevel(int level)
+    {
+        return "+ N/A";
+    }
+
+    public override int CurrentLevel
+    {
+        get {return _currentLevel;}
+        set {_currentLevel = value;}
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ForceShield : Skill
+{
+    public ForceShield()
+    {
+    
+    }
+    
+    public override void Init()
+    {
+        base.Init();
+        _skillName = "N/A";
+        _isPassive = false;
+        _skillDescription = "N/A";
+        _iconResource = "mech_forceshield";
+    }
+    
+    public override string SpecForLevel(int level)
+    {
+        return "+ N/A";
+    }
+    
+    public override int CurrentLevel
+    {
+        get {return _currentLevel;}
+        set {_currentLevel = value;}
+    }
+
+}

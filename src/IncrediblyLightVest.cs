@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class IncrediblyLightVest: StuddedLeather 
+{
+	public IncrediblyLightVest()
+	{
+		
+	}
+	
+	public override void Init (int iLevel, int grade)
+	{
+		base.Init (iLevel, grade);
+		this.IsUnique = true;
+		this._name = "Very light vest";
+		// Extras are added after the grade loop, so each is rolled once here. Later upgrades
+		// reroll them.
+		ItemProperty prop = new IncreasedAttackSpeed();
+		prop.Init(grade);
+		this._properties.Add(prop);
+
+		ItemProperty prop2 = new IncreasedHitChance();
+		prop2.Init(grade);
+		this._properties.Add(prop2);
+	
+	}
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// Grants points in active skill slot 3 while enabled.
+/// </summary>
+[System.Serializable]
+public class SkillRockHard : ItemProperty
+{
+    public SkillRockHard() : base() { }
+
+    public override void Init(int iLevel)
+    {
+        // Gives 0 to iLevel, held to 1 through 10, so level 0 items still give 1 point.
+        _value = UnityEngine.Random.Range(0, iLevel + 1);
+        if (_value < 1)
+            _value = 1;
+        else if (_value > 10)
+            _value = 10;
+
+        _description = "Active skill: Rock Hard (" + _value.ToString() + ")";
+
+        base.Init(iLevel);
+    }
+
+    protected override void EnableEffect()
+    {
+        PlayerData.Instance.Skills.AssignActiveSkillPoints(3, _value);
+    }
+    protected override void DisableEffect()
+    {
+        PlayerData.Instance.Skills.RemoveActiveSkillPoints(3, _value);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class ScannerModule : MonoBehaviour 
+{
+    public delegate void OnScanComplete(List<Detectable> scannedObjects);
+    public event OnScanComplete onScanComplete;
+
+    protected bool _isScanning = false;
+    protected float _scanInterval = 1.0f;
+    protected List<Detectable> _scannedObjects = new List<Detectable>();
+
+    public virtual void StartScan()
+    {
+        _isScanning = true;
+        StartCoroutine(TimedScan());
+    }
+
+    public virtual void StopScan()
+    {
+        _isScanning = false;
+        StopCoroutine(TimedScan());
+        _scannedObjects.Clear();
+    }
+
+    protected virtual void DoScan()
+    {
+
+    }
+
+    protected IEnumerator TimedScan()
+    {
+        while (_isScanning)
+        {
+            _scannedObjects.Clear();
+            DoScan();
+            yield return new WaitForSeconds(_scanInterval);
+            onScanComplete(_scannedObjects);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+
+public class TimedSceneLoad : MonoBehaviour
+{
+
+    public float _waitTime;
+    public string _sceneName;
+
+	void Start()
+    {
+        PlayerData.Instance.ON_PLAYER_DATA_LOADED += LoadScene;
+	}
+
+    void LoadScene()
+    {
+        StartCoroutine(DelayedSceneLoad());
+    }
+
+    IEnumerator DelayedSceneLoad()
+    {
+        Debug.Log("LoadScene called.");
+
+        yield return new WaitForSeconds(1.0f);
+        SceneManager.LoadScene(_sceneName);
+    }
+}
