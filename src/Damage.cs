@@ -11,6 +11,7 @@ public class Damage
 		OCCULT,
 		FIRE,
 		PHYSICAL,
+		BLUNT,
 	}
 
 	private float _value;

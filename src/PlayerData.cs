@@ -345,6 +345,17 @@ public class PlayerData : MonoBehaviour {
     // register all events
     Stats.ON_DUNGEON_LEVEL_CHANGED  += OnDungeonLevelChanged;
     Stats.ON_HIGH_DAMAGE            += OnHighDamage;
+    Stats.ON_EXPERIENCE_GAINED      += OnExperienceChanged;
+    Stats.ON_HEALTH_CHANGED         += OnHealthChanged;
+    Stats.ON_LEVELLED_UP            += OnLevelledUp;
+    Stats.ON_STATPOINTS_CHANGED     += OnStatpointsChanged;
+    Stats.ON_DO_SAVE                += OnDoSave;
+    Skills.ON_SKILLPOINTS_CHANGED   += OnSkillpointsChanged;
+    Inventory.ON_ADDED_TO_INVENTORY += OnAddedToInventory;
+    Inventory.ON_EQUIPMENT_CHANGED  += OnEquipmentChanged;
+    Inventory.ON_POTIONS_CHANGED    += OnPotionsChanged;
+    Inventory.ON_GOLD_CHANGED       += OnGoldChanged;
+    Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED += OnBehaviourWeightChanged;
   }
 
 
