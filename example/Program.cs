@@ -1,0 +1,77 @@
+// The start: plays the engine's part. It picks the data folder, registers the scenes and
+// prefabs, loads "Show First Cutscene" and runs frames for the game seconds given, printing the
+// game's log. It plays the user only where the game waits for one: the cutscene's Next button and
+// the OK of a dialog that pauses the game.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Example
+{
+    public static class Program
+    {
+        public const float FrameSeconds = 0.05f;
+
+        public static int Main(string[] args)
+        {
+            float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 600f;
+            string folder = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "cyborc-example");
+
+            Host.NewWorld(folder);
+            Scenes.Register();
+            Host.LoadScene("Show First Cutscene");
+
+            long maxFrames = (long)(seconds / FrameSeconds) * 4 + 10000;
+            for (long frame = 0; frame < maxFrames && Time.time < seconds && !Host.QuitRequested; frame++)
+            {
+                Host.Frame(FrameSeconds);
+                PlayUser();
+            }
+
+            PrintSummary();
+            return Host.Errors.Count == 0 ? 0 : 1;
+        }
+
+        /// <summary>Presses what the game waits on: the cutscene's Next button and the OK of a
+        /// dialog that pauses the game.</summary>
+        public static void PlayUser()
+        {
+            if (Scenes.CutsceneNext != null && Scenes.CutsceneNext.gameObject.activeInHierarchy)
+                Scenes.CutsceneNext.onClick.Invoke();
+            if (Scenes.DialogOk != null && Scenes.DialogOk.gameObject.activeInHierarchy)
+            {
+                Debug.Log("[user] OK: " + InGameUI.Instance._dialogText.text);
+                Scenes.DialogOk.onClick.Invoke();
+            }
+        }
+
+        static string Item(InventoryItem item)
+        {
+            return item == null ? "-" : item.Name + " (" + item.Grade + ")";
+        }
+
+        static void PrintSummary()
+        {
+            Console.WriteLine();
+            Console.WriteLine("=== Summary after " + Time.time.ToString("F0", CultureInfo.InvariantCulture) + " game seconds (" + Host.FrameCount + " frames), scene \"" + Host.ActiveScene + "\" ===");
+            PlayerData data = PlayerData.Instance;
+            if (data == null || data.Stats == null)
+            {
+                Console.WriteLine("No character loaded.");
+                return;
+            }
+            PlayerStats stats = data.Stats;
+            PlayerInventory inventory = data.Inventory;
+            Console.WriteLine("Character level: " + stats.CurrentLevel + ", experience " + stats.CurrentExperience + "/" + stats.ExperienceForNextLevel);
+            Console.WriteLine("Dungeon level: " + stats.DungeonLevel + ", highest " + stats.HighestDungeonLevel + ", difficulty " + stats.DifficultyLevel);
+            Console.WriteLine("Gold: " + inventory.Gold + ", band-aids: " + inventory.HealthPotions + ", time warps: " + stats.AmtTimewarps);
+            Console.WriteLine("Items carried (" + inventory.InventoryItems.Count + "): " + string.Join(", ", inventory.InventoryItems.Select(Item)));
+            Console.WriteLine("Equipped: right hand " + Item(inventory.RightHandItem) + ", left hand " + Item(inventory.LeftHandItem) + ", torso " + Item(inventory.TorsoItem)
+                + ", implants " + string.Join(", ", inventory.Implants.Select(Item)));
+            Console.WriteLine("Monsters killed: " + stats.MonstersKilled + ", bosses killed: " + stats.BossesKilled);
+            Console.WriteLine("Exceptions: " + Host.Errors.Count);
+        }
+    }
+}
