@@ -123,13 +123,13 @@ namespace Example
             Ui.Set(enemy, "_type", type);
             Ui.Set(enemy, "_isBoss", boss);
             Ui.Set(enemy, "_isSatan", satan);
-            Ui.Set(enemy, "_health", (8f + 4f * type) * scale);
+            Ui.Set(enemy, "_health", (3f + type) * scale);
             Ui.Set(enemy, "_moveSpeed", 1.5f + 0.1f * type);
             Ui.Set(enemy, "_attackSpeed", 2f);
-            Ui.Set(enemy, "_physicalDamage", (1f + 0.5f * type) * (boss ? 3f : 1f));
-            Ui.Set(enemy, "_fireDamage", type % 4 == 2 ? 1f : 0f);
-            Ui.Set(enemy, "_occultDamage", type % 4 == 0 && type > 0 ? 1f : 0f);
-            Ui.Set(enemy, "_bioDamage", type % 3 == 1 ? 1f : 0f);
+            Ui.Set(enemy, "_physicalDamage", (0.5f + 0.1f * type) * (boss ? 3f : 1f));
+            Ui.Set(enemy, "_fireDamage", type % 4 == 2 ? 0.5f : 0f);
+            Ui.Set(enemy, "_occultDamage", type % 4 == 0 && type > 0 ? 0.5f : 0f);
+            Ui.Set(enemy, "_bioDamage", type % 3 == 1 ? 0.5f : 0f);
             Ui.Set(enemy, "_resBio", type % 2 == 1 ? 0.25f : 0f);
             Ui.Set(enemy, "_resPhysical", type % 4 == 3 ? 0.2f : 0f);
             Ui.Set(enemy, "_resFire", type % 5 == 4 ? 0.3f : 0f);

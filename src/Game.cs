@@ -19,6 +19,8 @@ public class Game : MonoBehaviour
     private int _splits = 4;
     [SerializeField]
     private PathFinderController _playerPathFinder;
+    [SerializeField]
+    private float _dieAnimationTime = 2f;
 
     private bool _isPaused;
     private float _timeScaleBeforePause = 1f;
@@ -119,10 +121,7 @@ public class Game : MonoBehaviour
     /// </summary>
     IEnumerator RestartAfterDeath()
     {
-        while (PlayerAnimations.Instance.AnimationIsPlaying())
-        {
-            yield return 0;
-        }
+        yield return new WaitForSeconds(_dieAnimationTime);
 
         PlayerData.Instance.Stats.DungeonLevel = 0;
         PlayerData.Instance.AboutToFightBoss = false;
