@@ -38,12 +38,20 @@ namespace Example
             return Host.Errors.Count == 0 ? 0 : 1;
         }
 
-        /// <summary>Presses what the game waits on: the cutscene's Next button and the OK of a
-        /// dialog that pauses the game.</summary>
+        /// <summary>Presses what the game waits on: the cutscene's Next button once each time it
+        /// shows, and the OK of a dialog that pauses the game.</summary>
+        static bool s_NextShown;
+
         public static void PlayUser()
         {
-            if (Scenes.CutsceneNext != null && Scenes.CutsceneNext.gameObject.activeInHierarchy)
+            bool nextShown = Scenes.CutsceneNext != null && Scenes.CutsceneNext.gameObject.activeInHierarchy;
+            bool pressNext = nextShown && !s_NextShown;
+            s_NextShown = nextShown;
+            if (pressNext)
+            {
+                Debug.Log("[user] Next: " + Ui.Get<Text>(UnityEngine.Object.FindObjectOfType<CutsceneHandler>(), "_subtitlesText").text);
                 Scenes.CutsceneNext.onClick.Invoke();
+            }
             if (Scenes.DialogOk != null && Scenes.DialogOk.gameObject.activeInHierarchy)
             {
                 Debug.Log("[user] OK: " + InGameUI.Instance._dialogText.text);
