@@ -11,6 +11,7 @@ namespace Game.Tests
         static UIInventoryScreen Open(InGameUI ui)
         {
             ui.OpenInventory();
+            Host.Frame();
             return ui._inventoryObject.GetComponent<UIInventoryScreen>();
         }
 
@@ -70,6 +71,80 @@ namespace Game.Tests
             Assert.Equal(gold + 1, inv.Gold);
             Assert.DoesNotContain(buckler, inv.InventoryItems);
             Assert.Equal("Item Icons/ui_inventory_grid", slots[2].GetComponent<Image>().sprite.name);
+            Assert.Empty(Host.Errors);
+        }
+
+        static string Stats()
+        {
+            PlayerStats s = PlayerData.Instance.Stats;
+            return string.Join(" ", s.ExtraPhysicalDamage, s.ExtraFireDamage, s.ExtraBioDamage, s.ExtraOccultDamage,
+                s.ToHit.ToString("F4"), s.Armor.ToString("F4"), s.BaseAttackSpeed.ToString("F4"), s.RealMaxHealth);
+        }
+
+        static BaseImplant Implant()
+        {
+            BaseImplant implant = Item<BaseImplant>();
+            implant.AssignProperty(new IncreasedHealth());
+            return implant;
+        }
+
+        [Fact]
+        public void EquipRulesFillTheirSlotsAndUnequipPutsStatsBack()
+        {
+            InGameUI ui = Dungeon();
+            PlayerInventory inv = PlayerData.Instance.Inventory;
+            InventoryItem shank = inv.RightHandItem;
+            Shank knife = Item<Shank>(2);
+            Buckler buckler = Item<Buckler>(3);
+            Zweihander zwei = Item<Zweihander>();
+            LeatherVest vest = Item<LeatherVest>(), vest2 = Item<LeatherVest>(2);
+            BaseImplant implant = Implant(), implant2 = Implant();
+            foreach (InventoryItem i in new InventoryItem[] { knife, buckler, zwei, vest, vest2, implant, implant2 }) inv.AddToInventory(i);
+            UIInventoryScreen screen = Open(ui);
+            string before = Stats();
+
+            UIInventoryPopup popup = Click(screen, "1");
+            popup.EquipAsPrimary();
+            Assert.False(Field<GameObject>(popup, "_primaryDoSelectMainhand").activeSelf);
+            Assert.True(Field<GameObject>(popup, "_primaryDoSelectOffhand").activeSelf);
+            popup.DoEquipItemPrimary(true);
+            Assert.Null(inv.LeftHandItem);
+            PlayerEquip.Instance.EquipPrimaryOffhand(buckler);
+            PlayerEquip.Instance.EquipPrimaryMainhand(knife);
+            Assert.Equal(new InventoryItem[] { knife, buckler }, new[] { inv.RightHandItem, inv.LeftHandItem });
+            Assert.Contains(shank, inv.InventoryItems);
+            PlayerEquip.Instance.EquipPrimaryMainhand(zwei);
+            Assert.Equal(new InventoryItem[] { zwei, null }, new[] { inv.RightHandItem, inv.LeftHandItem });
+            Assert.Contains(buckler, inv.InventoryItems);
+            Assert.Contains(knife, inv.InventoryItems);
+
+            PlayerEquip.Instance.EquipPrimaryArmor(vest);
+            PlayerEquip.Instance.EquipPrimaryArmor(vest2);
+            Assert.Same(vest2, inv.TorsoItem);
+            Assert.Contains(vest, inv.InventoryItems);
+            PlayerEquip.Instance.EquipImplant(implant, 0);
+            PlayerEquip.Instance.EquipImplant(implant2, 0);
+            Assert.Same(implant2, inv.Implants[0]);
+            Assert.Contains(implant, inv.InventoryItems);
+            Assert.Equal("Item Icons/implant", Sprite(Field<UIInventoryButton[]>(screen, "_implantButtons")[0], "_iconImage"));
+
+            string equipped = Stats();
+            PlayerEquip.Instance.EquipSidearmMainhand(knife);
+            PlayerEquip.Instance.EquipSidearmOffhand(buckler);
+            Assert.Equal(new InventoryItem[] { knife, buckler }, new[] { inv.RightHandItemSecondary, inv.LeftHandItemSecondary });
+            Assert.Equal("Item Icons/" + buckler.ResourceIcon, Sprite(Field<UIInventoryButton>(screen, "_equippedSecondaryHand2"), "_iconImage"));
+            Assert.Equal(equipped, Stats());
+            Assert.NotEqual(before, equipped);
+
+            foreach (InventoryItem item in new InventoryItem[] { zwei, vest2, implant2, knife, buckler })
+            {
+                screen.OpenItemPopup(item, null);
+                popup.UnequipItem();
+            }
+            Assert.Equal(new InventoryItem[] { null, null, null, null, null },
+                new[] { inv.RightHandItem, inv.TorsoItem, inv.Implants[0], inv.RightHandItemSecondary, inv.LeftHandItemSecondary });
+            PlayerEquip.Instance.EquipPrimaryMainhand(shank);
+            Assert.Equal(before, Stats());
             Assert.Empty(Host.Errors);
         }
     }
