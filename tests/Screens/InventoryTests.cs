@@ -147,5 +147,60 @@ namespace Game.Tests
             Assert.Equal(before, Stats());
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void SellConfirmsEquippedSellAllUpgradeAndAutosellToggles()
+        {
+            InGameUI ui = Dungeon();
+            PlayerInventory inv = PlayerData.Instance.Inventory;
+            InventoryItem shank = inv.RightHandItem;
+            inv.AddToInventory(Item<Buckler>());
+            inv.AddToInventory(Item<LeatherVest>(2));
+            UIInventoryScreen screen = Open(ui);
+            int gold = inv.Gold;
+
+            UIInventoryPopup popup = Click(screen, "_equippedHandButton1");
+            popup.SellItem();
+            Assert.True(Field<GameObject>(popup, "_sellDialog").activeSelf);
+            Assert.Same(shank, inv.RightHandItem);
+            popup.DoSellItem();
+            Assert.Null(inv.RightHandItem);
+            Assert.Equal(gold + 1, inv.Gold);
+
+            screen.ShowSellAllDialog();
+            screen.DoSellAll();
+            Assert.Empty(inv.InventoryItems);
+            Assert.Equal(gold + 3, inv.Gold);
+
+            Buckler buckler = Item<Buckler>();
+            inv.AddToInventory(buckler);
+            float armor = ((ShieldArmor)buckler.BaseDefense).ArmorValue;
+            popup = Click(screen, "0");
+            inv.Gold = 50;
+            popup.OpenUpgradeDialog();
+            Assert.Equal("Current grade: 1/2\nUpgrade item for\n100 coins?", Text(popup, "_upgradeText"));
+            popup.DoUpgradeItem();
+            Assert.Equal("Not enough coins!\nPrice: 100", Text(popup, "_upgradeErrorText"));
+            Assert.Equal(1, buckler.Grade);
+            inv.Gold = 150;
+            popup.DoUpgradeItem();
+            Assert.Equal(new[] { 2, 50 }, new[] { buckler.Grade, inv.Gold });
+            Assert.True(((ShieldArmor)buckler.BaseDefense).ArmorValue > armor);
+            Assert.Equal("2", Text(popup, "_iconGradeText"));
+            popup.OpenUpgradeDialog();
+            Assert.Equal("Item cannot be upgraded at this time.\n Current grade: 2/2", Text(popup, "_upgradeErrorText"));
+
+            Toggle normal = Field<Toggle>(screen, "_autosellToggleNormal"), unique = Field<Toggle>(screen, "_autosellToggleUnique");
+            normal.isOn = true;
+            unique.isOn = true;
+            screen.RefreshInventory();
+            ui.CloseAll();
+            Open(ui);
+            Assert.Equal(new[] { true, false, true }, new[] { inv.AutosellNormal, inv.AutosellMagic, inv.AutosellUnique });
+            Assert.True(normal.isOn);
+            normal.isOn = false;
+            Assert.False(inv.AutosellNormal);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
