@@ -121,9 +121,7 @@ public class PlayerEquip : MonoBehaviour
 
 			l_arm.parent = _leftArmParent;
 			l_arm.localPosition = Vector3.zero;
-			// The saved value is a local position but is assigned back as a world position, so the
-			// two agree only when the parent's parent has no offset.
-			_leftArmParent.position = pos;
+			_leftArmParent.localPosition = pos;
 			l_arm.localRotation = Quaternion.identity;
 		}
 
@@ -136,7 +134,7 @@ public class PlayerEquip : MonoBehaviour
 
 			r_arm.parent = _rightArmParent;
 			r_arm.localPosition = Vector3.zero;
-			_rightArmParent.position = pos;
+			_rightArmParent.localPosition = pos;
 			r_arm.localRotation = Quaternion.identity;
 		}
 	}
@@ -225,10 +223,9 @@ public class PlayerEquip : MonoBehaviour
 		if (!UnequipIfAlreadyEquippedItem(item)) return;
 
 		// An off-hand item cannot sit beside a two-hander, so the two-hander is removed first.
-		// This branch checks for 2 free spaces even though only one item is unequipped.
 		if (PlayerData.Instance.Inventory.HasTwohanderEquipped())
 		{
-			if (PlayerData.Instance.Inventory.HasInventorySpace(2))
+			if (PlayerData.Instance.Inventory.HasInventorySpace(1))
 			{
 				PlayerData.Instance.Inventory.Unequip(PlayerData.Instance.Inventory.RightHandItem);
 				EquipLeftHand(item);
@@ -392,7 +389,7 @@ public class PlayerEquip : MonoBehaviour
 
 		if (PlayerData.Instance.Inventory.HasTwohanderEquippedSecondary())
 		{
-			if (PlayerData.Instance.Inventory.HasInventorySpace(2))
+			if (PlayerData.Instance.Inventory.HasInventorySpace(1))
 			{
 				// This branch removes the secondary two-hander with Unequip, while the other
 				// secondary paths use UnassignSecondary.

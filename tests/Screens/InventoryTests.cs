@@ -202,5 +202,51 @@ namespace Game.Tests
             Assert.False(inv.AutosellNormal);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void OffhandBesideTwoHanderNeedsRoomOnlyForTheTwoHander()
+        {
+            Dungeon();
+            PlayerInventory inv = PlayerData.Instance.Inventory;
+            Zweihander zwei = Item<Zweihander>();
+            Buckler buckler = Item<Buckler>(), sidearm = Item<Buckler>();
+            inv.AddToInventory(zwei);
+            PlayerEquip.Instance.EquipPrimaryMainhand(zwei);
+            PlayerEquip.Instance.EquipSidearmMainhand(Item<Zweihander>());
+            inv.AddToInventory(buckler);
+            inv.AddToInventory(sidearm);
+            while (inv.InventoryItems.Count < 14) inv.AddToInventory(Item<Rags>());
+
+            PlayerEquip.Instance.EquipPrimaryOffhand(buckler);
+            PlayerEquip.Instance.EquipSidearmOffhand(sidearm);
+            Assert.Equal(new InventoryItem[] { null, buckler, null, sidearm },
+                new[] { inv.RightHandItem, inv.LeftHandItem, inv.RightHandItemSecondary, inv.LeftHandItemSecondary });
+            Assert.Equal(14, inv.InventoryItems.Count);
+        }
+
+        [Fact]
+        public void ArmourWithArmPiecesLeavesTheArmsWhereTheyWere()
+        {
+            Dungeon();
+            Host.RegisterAsset("Items/Armors/leathervest", () =>
+            {
+                GameObject model = new GameObject("vest");
+                new GameObject("l_arm").transform.SetParent(model.transform, false);
+                new GameObject("r_arm").transform.SetParent(model.transform, false);
+                return model;
+            });
+            Transform left = Field<Transform>(PlayerEquip.Instance, "_leftArmParent");
+            Transform right = Field<Transform>(PlayerEquip.Instance, "_rightArmParent");
+            left.localPosition = new Vector3(-0.3f, 1f, 0f);
+            Vector3 leftWorld = left.position, rightWorld = right.position;
+            LeatherVest vest = Item<LeatherVest>();
+            PlayerData.Instance.Inventory.AddToInventory(vest);
+            PlayerEquip.Instance.EquipPrimaryArmor(vest);
+
+            Assert.Equal(leftWorld, left.position);
+            Assert.Equal(rightWorld, right.position);
+            Assert.Equal("l_arm", left.GetChild(0).name);
+            Assert.Equal(leftWorld, left.GetChild(0).position);
+        }
     }
 }
