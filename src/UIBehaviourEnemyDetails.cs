@@ -138,8 +138,8 @@ public class UIBehaviourEnemyDetails : MonoBehaviour {
             _toggleAttack.isOn = true;
         }
 
-        // Unlike the attack toggles, the weapon toggles are not cleared first, so a value of 0
-        // keeps the earlier choice.
+        _toggleSecondary.isOn = false;
+        _togglePrimary.isOn = false;
         if (weaponValue == -1) {
             _toggleSecondary.isOn = true;
         } else if ( weaponValue == 1 ) {
