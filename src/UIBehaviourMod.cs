@@ -46,17 +46,17 @@ public class UIBehaviourMod : MonoBehaviour {
     private void InitEnemyButtons() {
         List<int> unlockedEnemies = PlayerData.Instance.Stats.UnlockedEnemies;
 
-        // There must be at least as many enemy buttons as unlocked enemies.
-        for (int i = 0; i < unlockedEnemies.Count; i++ ) {
-            _enemySelectButtons[i].GetComponent<UIBehaviourEnemyButton>().Init(this, unlockedEnemies[i], true);
+        // There must be at least as many enemy buttons as unlocked enemies. The rest show locked.
+        for (int i = 0; i < _enemySelectButtons.Length; i++ ) {
+            _enemySelectButtons[i].GetComponent<UIBehaviourEnemyButton>().Init(this, i < unlockedEnemies.Count ? unlockedEnemies[i] : 0, i < unlockedEnemies.Count);
         }
 
         int[] bossSeeds = PlayerData.Instance.Stats.BossSeeds;
-        // Shows every killed boss plus the next one. Killed bosses are crossed out, and there must
-        // be at least BossesKilled + 1 boss buttons and seeds.
-        for (int i = 0; i < PlayerData.Instance.Stats.BossesKilled+1; i++) {
+        // Shows every killed boss plus the next one; the rest show locked. Killed bosses are crossed
+        // out, and there must be as many boss seeds as boss buttons.
+        for (int i = 0; i < _bossSelectButtons.Length; i++) {
             UIBehaviourEnemyButton button = _bossSelectButtons[i].GetComponent<UIBehaviourEnemyButton>();
-            button.Init(this, bossSeeds[i], true, true);
+            button.Init(this, bossSeeds[i], i <= PlayerData.Instance.Stats.BossesKilled, true);
 
             if (i < PlayerData.Instance.Stats.BossesKilled ) {
                 button.ShowCross(true);

@@ -75,5 +75,27 @@ namespace Game.Tests
             Assert.Equal(bossType == enemy.Type ? -1f : 1f, behaviour.BehaviourWeapons[bossType]);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void AfterSatahnTheScreenShowsOnlyTheNewRunsEnemiesAndBosses()
+        {
+            InGameUI ui = Dungeon();
+            Open(ui, out UIBehaviourMod mod, out Enemy enemy);
+            PlayerData.Instance.Stats.BossesKilled = 4;
+            ui.OpenNeuralNet();
+            Assert.True(Field<GameObject>(Button(mod, "_bossSelectButtons", 3), "_cross").activeSelf);
+            ui.CloseAll();
+
+            PlayerData.Instance.SatanKilled();
+            Host.Frames(3);
+            ui.OpenNeuralNet();
+            Assert.Equal(PlayerData.Instance.Stats.UnlockedEnemies.Count > 0, Button(mod, "_enemySelectButtons", 0).IsUnlocked);
+            Assert.False(Button(mod, "_enemySelectButtons", PlayerData.Instance.Stats.UnlockedEnemies.Count).IsUnlocked);
+            Assert.False(Field<GameObject>(Button(mod, "_bossSelectButtons", 0), "_cross").activeSelf);
+            Assert.Equal("Demon lord " + (PlayerData.Instance.Stats.BossSeeds[0] + 1), Button(mod, "_bossSelectButtons", 0).GetIcon().name);
+            Assert.False(Button(mod, "_bossSelectButtons", 1).IsUnlocked);
+            Assert.Equal("Enemy Icons/locked", Button(mod, "_bossSelectButtons", 4).GetIcon().name);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
