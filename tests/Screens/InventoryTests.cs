@@ -248,5 +248,46 @@ namespace Game.Tests
             Assert.Equal("l_arm", left.GetChild(0).name);
             Assert.Equal(leftWorld, left.GetChild(0).position);
         }
+
+        [Fact]
+        public void PopupComparesWithTheViewedHandSetOrImplantSlot()
+        {
+            InGameUI ui = Dungeon();
+            PlayerInventory inv = PlayerData.Instance.Inventory;
+            Buckler buckler = Item<Buckler>(2);
+            Zweihander sidearm = Item<Zweihander>(2);
+            BaseImplant implant = Implant(), viewed = Implant();
+            foreach (InventoryItem i in new InventoryItem[] { buckler, sidearm, implant, viewed, Item<Buckler>(), Item<LeatherVest>() }) inv.AddToInventory(i);
+            PlayerEquip.Instance.EquipPrimaryOffhand(buckler);
+            PlayerEquip.Instance.EquipSidearmMainhand(sidearm);
+            PlayerEquip.Instance.EquipImplant(implant, 2);
+            UIInventoryScreen screen = Open(ui);
+
+            UIInventoryPopup popup = Click(screen, "1");
+            Assert.Equal("Item Icons/ui_inventory_normal", Sprite(popup, "_itemIconType"));
+            Assert.StartsWith("Shank (1)", Text(popup, "_equippedBaseText"));
+            popup.ViewOffhand(true);
+            Assert.Equal("Buckler (2)\n" + buckler.BaseDefense.Description, Text(popup, "_equippedBaseText"));
+            Assert.Equal("2", Text(popup, "_equippedIconGradeText"));
+            popup.ViewSidearm();
+            Assert.Equal("No item equipped", Text(popup, "_equippedBaseText"));
+            Assert.False(Field<Image>(popup, "_equippedItemIconType").gameObject.activeSelf);
+            popup.ViewOffhand(false);
+            Assert.StartsWith("Zweihander (2)\nHands: 2", Text(popup, "_equippedBaseText").Replace("Hot z", "Z").Replace("Cult z", "Z"));
+
+            popup = Click(screen, "0");
+            Assert.Equal("Implant (1)", Text(popup, "_selectedBaseText"));
+            Assert.Equal(viewed.Properties[0].Description + "\n", Text(popup, "_selectedExtraText"));
+            Assert.Equal("No item equipped", Text(popup, "_equippedBaseText"));
+            Assert.False(Field<GameObject>(popup, "_upgradeButton").activeSelf);
+            popup.ViewImplant(2);
+            Assert.Equal("Implant (1)", Text(popup, "_equippedBaseText"));
+            Assert.Equal(implant.Properties[0].Description + "\n", Text(popup, "_equippedExtraText"));
+
+            popup = Click(screen, "2");
+            Assert.Equal("No item equipped", Text(popup, "_equippedBaseText"));
+            Assert.False(Field<GameObject>(popup, "_viewOffhandButton").activeSelf);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
