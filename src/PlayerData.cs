@@ -675,8 +675,8 @@ public void StartTimewarp(bool doContinue = false)
       yield return 0;
     }
     Time.timeScale = 1f;
-    OnDoSave();
     Stats.IsTimewarping = false;
+    OnDoSave();
 
     if (ON_TIMEWARP_ENDED != null)
     {

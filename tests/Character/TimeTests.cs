@@ -1,0 +1,71 @@
+using System;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TimeTests
+    {
+        [Theory]
+        [InlineData(2, 1, 3, 120, "You have been away for 2 hours and the cyborc has earned you 2 timewarps and 20 coins!")]
+        [InlineData(50, 4, 5, 200, "The cyborc has earned you timewarps and coins while you were away, but you cannot have any more timewarps! Use up some to receive more.")]
+        [InlineData(-1, 1, 1, 100, null)]
+        public void TimeAwayFromTheServerGivesWarpsAndCoins(int hoursAway, int warps, int warpsAfter, int goldAfter, string dialog)
+        {
+            string data = TestWorld.Start();
+            Host.LoadScene("Start");
+            Host.Frames(3);
+            PlayerData.SaveDataStructure save = Saves.OnDisk(data);
+            save.Timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - hoursAway * 3600L;
+            save.StatsValues.AmtTimewarps = warps;
+            Saves.WriteBoth(data, save);
+
+            TestWorld.Start(data);
+            PlayerPrefs.SetInt("ShownHint1", 1);
+            Host.LoadScene("Start");
+            Host.RunFor(8f, 0.05f, 400);
+            InGameUI ui = InGameUI.Instance;
+            Assert.Equal(dialog != null, ui._dialogContainer.activeSelf);
+            if (dialog != null) Assert.Equal(dialog, ui._dialogText.text);
+            Assert.Equal(warpsAfter.ToString(), ui._timewarpText.text);
+            Assert.Equal(goldAfter.ToString(), ui._coinsText.text);
+            Assert.Equal(goldAfter, Saves.OnDisk(data).InventoryValues.Gold);
+            Assert.Equal(warpsAfter, Saves.OnDisk(data).StatsValues.AmtTimewarps);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TimewarpRuns720GameSecondsAt20TimesThenSaves()
+        {
+            string data = TestWorld.Start();
+            PlayerPrefs.SetInt("ShownHint1", 1);
+            Host.Build(() => { new GameObject("PlayerData").AddComponent<PlayerData>(); Scenes.Hud(); });
+            Host.Frames(3);
+            InGameUI ui = InGameUI.Instance;
+            Assert.Equal("1", ui._timewarpText.text);
+
+            ui.UseTimewarp();
+            Assert.Equal(20f, Time.timeScale);
+            Assert.Equal("0", ui._timewarpText.text);
+            Assert.Equal(0, Saves.OnDisk(data).StatsValues.AmtTimewarps);
+            Host.Frames(10);
+            Assert.True(ui._warpTimeContainer.activeSelf);
+            Assert.InRange(ui._timewarpBar.fillAmount, 0.9f, 0.99f);
+            Host.RunFor(705f);
+            Assert.Equal(20f, Time.timeScale);
+            Host.RunFor(10f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(ui._warpTimeContainer.activeSelf);
+            PlayerStats.ValuesContainer saved = Saves.OnDisk(data).StatsValues;
+            Assert.True(saved.WarptimeInUse <= 0f);
+            Assert.False(saved.IsTimewarping);
+
+            ui.UseTimewarp();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(ui._warpTimeContainer.activeSelf);
+            Assert.Equal("0", ui._timewarpText.text);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
