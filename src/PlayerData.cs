@@ -392,6 +392,7 @@ public class PlayerData : MonoBehaviour {
 
   void OnDestroy()
   {
+    GooglePlayGamesWrapper.Instance.ON_LOAD_FINISHED -= OnLoadComplete;
     Stats.ON_DUNGEON_LEVEL_CHANGED   -= OnDungeonLevelChanged;
     Stats.ON_EXPERIENCE_GAINED     -= OnExperienceChanged;
     Stats.ON_HEALTH_CHANGED        -= OnHealthChanged;

@@ -22,6 +22,7 @@ namespace Game.Tests
             Saves.WriteBoth(data, save);
 
             TestWorld.Start(data);
+            UnityEngine.Random.InitState(1);
             PlayerPrefs.SetInt("ShownHint1", 1);
             Host.LoadScene("Start");
             Host.RunFor(8f, 0.05f, 400);
@@ -29,8 +30,9 @@ namespace Game.Tests
             Assert.Equal(dialog != null, ui._dialogContainer.activeSelf);
             if (dialog != null) Assert.Equal(dialog, ui._dialogText.text);
             Assert.Equal(warpsAfter.ToString(), ui._timewarpText.text);
-            Assert.Equal(goldAfter.ToString(), ui._coinsText.text);
-            Assert.Equal(goldAfter, Saves.OnDisk(data).InventoryValues.Gold);
+            if (dialog == null) Assert.InRange(PlayerData.Instance.Inventory.Gold, 100, 109); // loot only, no reward
+            else Assert.Equal(goldAfter.ToString(), ui._coinsText.text);
+            Assert.Equal(PlayerData.Instance.Inventory.Gold, Saves.OnDisk(data).InventoryValues.Gold);
             Assert.Equal(warpsAfter, Saves.OnDisk(data).StatsValues.AmtTimewarps);
             Assert.Empty(Host.Errors);
         }

@@ -1,0 +1,126 @@
+using System.IO;
+using System.Reflection;
+using CompleteProject;
+using Example;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuTests
+    {
+        [Fact]
+        public void CoinStoreInitialisesAndOnlyAPaidPurchaseAddsCoins()
+        {
+            // A fresh process: the store's statics start empty.
+            foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+                typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            string data = TestWorld.Start();
+            Host.LoadScene("Start");
+            Host.Frames(3);
+            Assert.Contains("OnInitialized: PASS", Host.Log);
+            Purchaser store = Object.FindObjectOfType<Purchaser>();
+            foreach (int coins in new[] { 100, 500, 1000 })
+            {
+                store.BuyConsumable(coins);
+                Assert.Contains("Purchasing product asychronously: 'coins_" + coins + "'", Host.Log);
+                Assert.Contains("OnPurchaseFailed: FAIL. Product: 'coins_" + coins + "', PurchaseFailureReason: PaymentDeclined", Host.Log);
+            }
+            Assert.Equal(100, PlayerData.Instance.Inventory.Gold);
+
+            PlayerData.Instance.Inventory.Values.Gold = 10;
+            Assert.Equal(PurchaseProcessingResult.Complete, UnityPurchasing.SimulatePaidPurchase("coins_500"));
+            Assert.Equal(510, PlayerData.Instance.Inventory.Gold);
+            Assert.Equal("510", InGameUI.Instance._coinsText.text);
+            Assert.Equal(510, Saves.OnDisk(data).InventoryValues.Gold);
+            UnityPurchasing.SimulatePaidPurchase("coins_42");
+            Assert.Equal(510, PlayerData.Instance.Inventory.Gold);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void DeathPlaysDieSavesAndRestartsAtFirstLevelWithFullHealth()
+        {
+            string data = Saves.InDungeon();
+            PlayerStats stats = PlayerData.Instance.Stats;
+            stats.DungeonLevel = 5;
+            PlayerData.Instance.AboutToFightBoss = true;
+            PlayerData.Instance.Inventory.Values.Gold = 66;
+            Animation animator = Ui.Get<Animation>(PlayerAnimations.Instance, "_playerAnimator");
+            stats.CurrentHealth = 0f;
+            Assert.True(animator.IsPlaying("orc_die"));
+            Assert.Equal(66, Saves.OnDisk(data).InventoryValues.Gold);
+
+            Host.RunFor(2.5f);
+            Host.Frames(2);
+            Assert.Equal(1, stats.DungeonLevel);
+            Assert.Equal("1 (1)", InGameUI.Instance._dungeonLevel.text);
+            Assert.Equal(stats.RealMaxHealth, stats.CurrentHealth);
+            Assert.False(PlayerData.Instance.AboutToFightBoss);
+            Assert.NotNull(LevelGenerator.Instance.Enemies);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void MainMenuAudioAboutAndExit()
+        {
+            string data = Saves.InDungeon();
+            InGameUI.Instance.OpenMainMenu();
+            UIMainMenu menu = Object.FindObjectOfType<UIMainMenu>();
+            Assert.Equal("Audio: on", menu._audioText.text);
+            CharacterSFX sfx = Prefabs.Sfx(new GameObject("Orc"));
+            AudioSource source = sfx.GetComponent<AudioSource>();
+            menu.AudioToggle();
+            Assert.Equal("Audio: off", menu._audioText.text);
+            Assert.Equal(0, PlayerPrefs.GetInt("Audio"));
+            sfx.PlayDie();
+            sfx.PlayWalkLoop();
+            Assert.False(source.isPlaying);
+            menu.AudioToggle();
+            Assert.Equal("Audio: on", menu._audioText.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("Audio"));
+            sfx.PlayDie();
+            Assert.True(source.isPlaying);
+
+            menu.ShowAboutDialog();
+            Assert.True(menu._aboutDialog.activeSelf);
+            menu.CloseAboutDialog();
+            Assert.False(menu._aboutDialog.activeSelf);
+
+            PlayerData.Instance.Inventory.Values.Gold = 77;
+            menu.ExitApp();
+            Assert.True(Host.QuitRequested);
+            Assert.Equal(77, Saves.OnDisk(data).InventoryValues.Gold);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void DeletingDataAsksAndRestartsWithANewCharacter()
+        {
+            string data = Saves.InDungeon();
+            PlayerData.Instance.Inventory.Gold = 555;
+            InGameUI.Instance.OpenMainMenu();
+            UIMainMenu menu = Object.FindObjectOfType<UIMainMenu>();
+            menu.AskPermissionToDeleteData();
+            Assert.True(menu._deleteDataDialog.activeSelf);
+            menu.DeletePermissionDenied();
+            Assert.False(menu._deleteDataDialog.activeSelf);
+            Assert.Equal(555, Saves.OnDisk(data).InventoryValues.Gold);
+
+            menu.AskPermissionToDeleteData();
+            menu.DeletePermissionGranted();
+            Assert.False(Directory.Exists(Path.Combine(data, "0")));
+            Host.Frames(2);
+            Assert.Equal("Cutscene0", Host.ActiveScene);
+            Host.LoadScene("Start");
+            Host.Frames(3);
+            Assert.False(InGameUI.Instance._cloudLoadDialog.activeSelf);
+            Assert.Single(Object.FindObjectsOfType<PlayerData>());
+            Assert.Equal(100, PlayerData.Instance.Inventory.Gold);
+            Assert.Equal("100", InGameUI.Instance._coinsText.text);
+            Assert.Equal(100, Saves.OnDisk(data).InventoryValues.Gold);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
