@@ -571,11 +571,10 @@ public class PlayerData : MonoBehaviour {
     {
       InGameUI.Instance.PrintDebugText("Current time is more than the last!");
       int amtOfTimewarps = (diff+Stats.WarpTime) / 3600;
-      Stats.WarpTime += (diff % 3600);
+      Stats.WarpTime = (diff+Stats.WarpTime) % 3600;
       InGameUI.Instance.PrintDebugText("Stats.WarpTime changed: " + Stats.WarpTime.ToString());
       if (amtOfTimewarps > 0)
       {
-        Stats.WarpTime = (diff % 3600);
         int goldValue = amtOfTimewarps;
         if (goldValue > 10)
         {

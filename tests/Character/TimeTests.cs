@@ -8,16 +8,18 @@ namespace Game.Tests
     public class TimeTests
     {
         [Theory]
-        [InlineData(2, 1, 3, 120, "You have been away for 2 hours and the cyborc has earned you 2 timewarps and 20 coins!")]
-        [InlineData(50, 4, 5, 200, "The cyborc has earned you timewarps and coins while you were away, but you cannot have any more timewarps! Use up some to receive more.")]
-        [InlineData(-1, 1, 1, 100, null)]
-        public void TimeAwayFromTheServerGivesWarpsAndCoins(int hoursAway, int warps, int warpsAfter, int goldAfter, string dialog)
+        [InlineData(7200, 0, 1, 3, 120, 0, "You have been away for 2 hours and the cyborc has earned you 2 timewarps and 20 coins!")]
+        [InlineData(180000, 0, 4, 5, 200, 0, "The cyborc has earned you timewarps and coins while you were away, but you cannot have any more timewarps! Use up some to receive more.")]
+        [InlineData(3000, 3000, 1, 2, 110, 2400, "You have been away for 1 hour and the cyborc has earned you 1 timewarp and 10 coins!")]
+        [InlineData(-3600, 0, 1, 1, 100, 0, null)]
+        public void TimeAwayFromTheServerGivesWarpsAndCoins(int secondsAway, int warpTime, int warps, int warpsAfter, int goldAfter, int warpTimeAfter, string dialog)
         {
             string data = TestWorld.Start();
             Host.LoadScene("Start");
             Host.Frames(3);
             PlayerData.SaveDataStructure save = Saves.OnDisk(data);
-            save.Timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - hoursAway * 3600L;
+            save.Timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - secondsAway;
+            save.StatsValues.WarpTime = warpTime;
             save.StatsValues.AmtTimewarps = warps;
             Saves.WriteBoth(data, save);
 
@@ -34,6 +36,7 @@ namespace Game.Tests
             else Assert.Equal(goldAfter.ToString(), ui._coinsText.text);
             Assert.Equal(PlayerData.Instance.Inventory.Gold, Saves.OnDisk(data).InventoryValues.Gold);
             Assert.Equal(warpsAfter, Saves.OnDisk(data).StatsValues.AmtTimewarps);
+            Assert.InRange(Saves.OnDisk(data).StatsValues.WarpTime, warpTimeAfter, warpTimeAfter + 5);
             Assert.Empty(Host.Errors);
         }
 
