@@ -98,7 +98,9 @@ namespace Game.Tests
         [Fact]
         public void DeletingDataAsksAndRestartsWithANewCharacter()
         {
-            string data = Saves.InDungeon();
+            string data = TestWorld.Start();
+            Host.LoadScene("Start");
+            Host.Frames(3);
             PlayerData.Instance.Inventory.Gold = 555;
             InGameUI.Instance.OpenMainMenu();
             UIMainMenu menu = Object.FindObjectOfType<UIMainMenu>();
@@ -110,8 +112,8 @@ namespace Game.Tests
 
             menu.AskPermissionToDeleteData();
             menu.DeletePermissionGranted();
-            Assert.False(Directory.Exists(Path.Combine(data, "0")));
             Host.Frames(2);
+            Assert.False(Directory.Exists(Path.Combine(data, "0")));
             Assert.Equal("Cutscene0", Host.ActiveScene);
             Host.LoadScene("Start");
             Host.Frames(3);
