@@ -29,6 +29,12 @@ public class CharacterSFX : MonoBehaviour
         get { return !PlayerPrefs.HasKey("Audio") || PlayerPrefs.GetInt("Audio") != 0; }
     }
 
+    private void Update()
+    {
+        // A loop already playing goes quiet when the setting is switched off.
+        _audioSource.mute = !AudioOn;
+    }
+
     private void PlayOnce(AudioClip clip)
     {
         if (AudioOn)

@@ -69,19 +69,21 @@ namespace Game.Tests
             InGameUI.Instance.OpenMainMenu();
             UIMainMenu menu = Object.FindObjectOfType<UIMainMenu>();
             Assert.Equal("Audio: on", menu._audioText.text);
-            CharacterSFX sfx = Prefabs.Sfx(new GameObject("Orc"));
-            AudioSource source = sfx.GetComponent<AudioSource>();
+            CharacterSFX sfx = Ui.Get<CharacterSFX>(PlayerAnimations.Instance, "_playerSfx");
+            AudioSource source = Ui.Get<AudioSource>(sfx, "_audioSource");
+            Assert.True(source.isPlaying && source.loop); // the walk loop
             menu.AudioToggle();
             Assert.Equal("Audio: off", menu._audioText.text);
             Assert.Equal(0, PlayerPrefs.GetInt("Audio"));
+            Host.Frame();
             sfx.PlayDie();
-            sfx.PlayWalkLoop();
-            Assert.False(source.isPlaying);
+            Assert.True(source.mute || !source.isPlaying);
             menu.AudioToggle();
             Assert.Equal("Audio: on", menu._audioText.text);
             Assert.Equal(1, PlayerPrefs.GetInt("Audio"));
+            Host.Frame();
             sfx.PlayDie();
-            Assert.True(source.isPlaying);
+            Assert.True(source.isPlaying && !source.mute);
 
             menu.ShowAboutDialog();
             Assert.True(menu._aboutDialog.activeSelf);
