@@ -72,5 +72,27 @@ namespace Game.Tests
             Assert.Equal("0", ui._timewarpText.text);
             Assert.Empty(Host.Errors);
         }
+        [Fact]
+        public void AWarpCutShortByQuittingGoesOnAtTheNextLaunch()
+        {
+            string data = TestWorld.Start();
+            Host.LoadScene("Start");
+            Host.Frames(3);
+            PlayerData.SaveDataStructure save = Saves.OnDisk(data);
+            save.StatsValues.WarptimeInUse = 100f;
+            save.StatsValues.IsTimewarping = true;
+            Saves.WriteBoth(data, save);
+
+            TestWorld.Start(data);
+            PlayerPrefs.SetInt("ShownHint1", 1);
+            Host.Build(() => { new GameObject("PlayerData").AddComponent<PlayerData>(); Scenes.Hud(); });
+            Host.Frames(3);
+            Assert.Equal(20f, Time.timeScale);
+            Assert.True(InGameUI.Instance._warpTimeContainer.activeSelf);
+            Host.RunFor(110f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Saves.OnDisk(data).StatsValues.IsTimewarping);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
