@@ -93,8 +93,12 @@ namespace Game.Tests
 
             player.Stats.AssignExperience(7);
             Assert.Equal(7, Saves.OnDisk(data).StatsValues.CurrentExperience);
-            player.Inventory.AddToInventory(new Shank());
+            InventoryItem shank = new Shank();
+            shank.Init(1, 1);
+            player.Inventory.AddToInventory(shank);
             Assert.Single(Saves.OnDisk(data).InventoryValues.InventoryItems);
+            player.Inventory.EquipLeftHand(shank);
+            Assert.IsType<Shank>(Saves.OnDisk(data).InventoryValues.LeftHandItem);
 
             player.Inventory.Values.Gold = 40;
             Host.SendApplicationPause(true);
