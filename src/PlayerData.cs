@@ -268,7 +268,7 @@ public class PlayerData : MonoBehaviour {
       InGameUI.Instance.PrintDebugText("Disk load complete. Payload: null");
     }
 
-    if (cloudSaveData != null && (diskSaveData == null || cloudSaveData.StatsValues.TotalExperience != diskSaveData.StatsValues.TotalExperience))
+    if (cloudSaveData != null && PlayerPrefs.GetInt("StartNewCharacter") != 1 && (diskSaveData == null || cloudSaveData.StatsValues.TotalExperience != diskSaveData.StatsValues.TotalExperience))
     {
       InGameUI.Instance.PrintDebugText("Cloud and disk saves are different. Offer choice to user.");
       int cloudLevel = 0;
@@ -392,6 +392,7 @@ public class PlayerData : MonoBehaviour {
 
   void OnDestroy()
   {
+    GooglePlayGamesWrapper.Instance.ON_LOAD_FINISHED -= OnLoadComplete;
     Stats.ON_DUNGEON_LEVEL_CHANGED   -= OnDungeonLevelChanged;
     Stats.ON_EXPERIENCE_GAINED     -= OnExperienceChanged;
     Stats.ON_HEALTH_CHANGED        -= OnHealthChanged;
@@ -570,11 +571,10 @@ public class PlayerData : MonoBehaviour {
     {
       InGameUI.Instance.PrintDebugText("Current time is more than the last!");
       int amtOfTimewarps = (diff+Stats.WarpTime) / 3600;
-      Stats.WarpTime += (diff % 3600);
+      Stats.WarpTime = (diff+Stats.WarpTime) % 3600;
       InGameUI.Instance.PrintDebugText("Stats.WarpTime changed: " + Stats.WarpTime.ToString());
       if (amtOfTimewarps > 0)
       {
-        Stats.WarpTime = (diff % 3600);
         int goldValue = amtOfTimewarps;
         if (goldValue > 10)
         {
@@ -675,8 +675,8 @@ public void StartTimewarp(bool doContinue = false)
       yield return 0;
     }
     Time.timeScale = 1f;
-    OnDoSave();
     Stats.IsTimewarping = false;
+    OnDoSave();
 
     if (ON_TIMEWARP_ENDED != null)
     {
