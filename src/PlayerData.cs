@@ -268,7 +268,7 @@ public class PlayerData : MonoBehaviour {
       InGameUI.Instance.PrintDebugText("Disk load complete. Payload: null");
     }
 
-    if (cloudSaveData != null && PlayerPrefs.GetInt("StartNewCharacter") != 1 && (diskSaveData == null || cloudSaveData.StatsValues.TotalExperience != diskSaveData.StatsValues.TotalExperience))
+    if (cloudSaveData != null && (diskSaveData == null || cloudSaveData.StatsValues.TotalExperience != diskSaveData.StatsValues.TotalExperience))
     {
       InGameUI.Instance.PrintDebugText("Cloud and disk saves are different. Offer choice to user.");
       int cloudLevel = 0;

@@ -119,7 +119,10 @@ namespace Game.Tests
             Assert.Equal("Cutscene0", Host.ActiveScene);
             Host.LoadScene("Start");
             Host.Frames(3);
-            Assert.False(InGameUI.Instance._cloudLoadDialog.activeSelf);
+            // The cloud save outlives the deleted disk save, so the game offers it; a new
+            // character is made whichever is chosen.
+            Assert.True(InGameUI.Instance._cloudLoadDialog.activeSelf);
+            InGameUI.Instance.UseCloudGame();
             Assert.Single(Object.FindObjectsOfType<PlayerData>());
             Assert.Equal(100, PlayerData.Instance.Inventory.Gold);
             Assert.Equal("100", InGameUI.Instance._coinsText.text);
