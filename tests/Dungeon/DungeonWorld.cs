@@ -44,6 +44,25 @@ namespace Game.Tests
             LevelGenerator.Instance.Enemies = new List<Enemy>();
         }
 
+        /// <summary>Keeps only the first enemy and puts it on a floor cell the given steps from the
+        /// player's start cell; returns it.</summary>
+        public static Enemy OneEnemyNearStart(int steps)
+        {
+            Enemy keep = LevelGenerator.Instance.Enemies[0];
+            LevelGenerator.Instance.Enemies.RemoveAt(0);
+            ClearEnemies();
+            LevelGenerator.Instance.Enemies.Add(keep);
+            IntVector2 s = LevelGenerator.Instance.StartPosition();
+            AStar.PathNode[,] nodes = Nodes(Player.AStarObject);
+            foreach (AStar.PathNode n in nodes)
+                if (n != null && n.Cost == 1 && System.Math.Abs(n.Position.x - s.x) + System.Math.Abs(n.Position.y + s.y) == steps)
+                {
+                    keep.transform.position = new Vector3(n.Position.x + 0.5f, 0f, -n.Position.y - 0.5f);
+                    break;
+                }
+            return keep;
+        }
+
         public static AStar.PathNode[,] Nodes(AStar a) { return Ui.Get<AStar.PathNode[,]>(a, "_nodes"); }
 
         public static PathFinderController Player { get { return GameObject.FindGameObjectWithTag("Player").GetComponent<PathFinderController>(); } }

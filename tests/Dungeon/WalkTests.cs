@@ -22,5 +22,23 @@ namespace Game.Tests
             Assert.StartsWith("2 ", Ui.Get<Text>(InGameUI.Instance, "_dungeonLevel").text);
             Assert.Empty(Host.Errors);
         }
+
+        [Theory]
+        [InlineData(1f, true)]
+        [InlineData(-1f, false)]
+        public void Job8_EnemySetToAttackIsWalkedToOneSetToAvoidIsNot(float behaviour, bool chased)
+        {
+            PlayerData data = DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            Enemy e = DungeonWorld.OneEnemyNearStart(3);
+            data.Behaviour.BehaviourValues[e.Type] = behaviour;
+            PathFinderController player = DungeonWorld.Player;
+
+            bool walkedTo = false;
+            DungeonWorld.RunUntil(() => walkedTo |= e._pathFinder.enabled && player.GoalPosition.Equals(e._pathFinder.CurrentPosition), 8f);
+
+            Assert.Equal(chased, walkedTo);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
