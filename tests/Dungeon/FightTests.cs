@@ -35,5 +35,64 @@ namespace Game.Tests
             Assert.DoesNotContain("2 (2-0)", Seen);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void DualWieldSwingsRightAndLeftInTurnAtHalfHitChanceAndThreeQuartersDamage()
+        {
+            PlayerData data = DungeonWorld.Start(9);
+            DungeonWorld.Dungeon();
+            Shank left = new Shank();
+            left.Init(2, 1);
+            data.Inventory.AddToInventory(left);
+            data.Inventory.EquipLeftHand(left);
+            Enemy e = DungeonWorld.OneEnemyNearStart(2);
+            Host.Frame();
+            Ui.Set(e, "_health", 1000f);
+            Ui.Set(e, "_resPhysical", 0f);
+            Animation anim = Ui.Get<Animation>(PlayerAnimations.Instance, "_playerAnimator");
+            List<string> swings = new List<string>();
+            Seen.Clear();
+
+            DungeonWorld.RunUntil(() =>
+            {
+                Saw();
+                string hand = anim.IsPlaying("orc_attack_righthand") ? "R" : anim.IsPlaying("orc_attack_lefthand") ? "L" : null;
+                if (hand != null && (swings.Count == 0 || swings[swings.Count - 1] != hand)) swings.Add(hand);
+                return swings.Count >= 4;
+            }, 60f);
+
+            Assert.Equal(new[] { "R", "L", "R", "L" }, swings);
+            Assert.Equal(data.Stats.ToHit / 2f, data.Stats.RealToHit(), 3);
+            Assert.Contains("3 (3-0)", Seen);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void WeaponSetMinusOneSwitchesToSidearmsAndHitChanceNeverFallsBelowAThird()
+        {
+            PlayerData data = DungeonWorld.Start(9);
+            DungeonWorld.Dungeon();
+            Shank left = new Shank(), sidearm = new Shank();
+            left.Init(2, 1);
+            sidearm.Init(2, 1);
+            data.Inventory.AddToInventory(left);
+            data.Inventory.EquipLeftHand(left);
+            data.Inventory.AddToInventory(sidearm);
+            data.Inventory.EquipRightHandSecondary(sidearm);
+            Enemy e = DungeonWorld.OneEnemyNearStart(2);
+            data.Behaviour.BehaviourWeapons[e.Type] = -1;
+            data.Stats.ToHit = -5f;
+            Host.Frame();
+            Ui.Set(e, "_health", 1000f);
+            Ui.Set(e, "_resPhysical", 0f);
+            Seen.Clear();
+
+            DungeonWorld.RunUntil(() => Saw("2 (2-0)"), 60f);
+
+            Assert.True(data.Inventory.IsUsingSecondaryWeapons);
+            Assert.Contains("2 (2-0)", Seen);
+            Assert.DoesNotContain("3 (3-0)", Seen);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
