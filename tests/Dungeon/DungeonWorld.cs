@@ -36,6 +36,8 @@ namespace Game.Tests
             }
         }
 
+        public static void Run(float seconds) { RunUntil(() => false, seconds); }
+
         /// <summary>Takes every enemy off the level, as if none had been placed.</summary>
         public static void ClearEnemies()
         {

@@ -36,7 +36,7 @@ namespace Game.Tests
             int kills = data.Stats.MonstersKilled, level = data.Stats.CurrentLevel;
             e.TakeDamage(new[] { new Damage(Damage.DamageType.PHYSICAL, 5000f) });
             health = data.Stats.CurrentHealth;
-            Host.RunFor(5f);
+            DungeonWorld.Run(5f);
 
             Assert.Equal(kills + 1, data.Stats.MonstersKilled);
             Assert.Equal(level + 1, data.Stats.CurrentLevel);

@@ -18,7 +18,7 @@ namespace Game.Tests
             int level = s.CurrentLevel, maxHealth = s.RealMaxHealth, health = s.HealthStat;
 
             s.AssignExperience(50);
-            Host.RunFor(1f);
+            DungeonWorld.Run(1f);
 
             Assert.Equal(level + 1, s.CurrentLevel);
             Assert.Equal(0, s.CurrentExperience);
@@ -50,7 +50,7 @@ namespace Game.Tests
             while (inv.HasInventorySpace(1)) inv.AddToInventory(new Shank());
             int full = inv.InventoryItems.Count, before = inv.Gold;
             LootRandomizer.RandomDrop(3, true);
-            Host.RunFor(1.5f);
+            DungeonWorld.Run(1.5f);
 
             Assert.Equal(full, inv.InventoryItems.Count);
             Assert.Contains(inv.Gold - before, new[] { 2, 4 });

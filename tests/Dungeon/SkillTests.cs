@@ -39,5 +39,37 @@ namespace Game.Tests
             Assert.False(button.gameObject.activeSelf);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void RageAndRockHardWearOffAfterTenSecondsAndFirstAidHealsLevelTimesFifteenPercent()
+        {
+            PlayerData data = DungeonWorld.Start(16);
+            DungeonWorld.Dungeon();
+            DungeonWorld.ClearEnemies();
+            Skill[] skills = data.Skills.ActiveSkills;
+            PlayerStats s = data.Stats;
+            skills[2].CurrentLevel = 4;
+            skills[3].CurrentLevel = 4;
+            skills[5].CurrentLevel = 2;
+            float damage = s.DamageMultiplier, speed = s.IncreasedAttackSpeed, armor = s.Armor;
+
+            skills[2].UseSkill(s.RealDamage());
+            skills[3].UseSkill(s.RealDamage());
+            Assert.Equal(damage + 2, s.DamageMultiplier);
+            Assert.Equal(speed + 2, s.IncreasedAttackSpeed);
+            Assert.Equal(armor + 0.3f, s.Armor, 4);
+            DungeonWorld.Run(9.5f);
+            Assert.Equal(damage + 2, s.DamageMultiplier);
+            DungeonWorld.Run(1f);
+            Assert.Equal(damage, s.DamageMultiplier);
+            Assert.Equal(speed, s.IncreasedAttackSpeed);
+            Assert.Equal(armor, s.Armor, 4);
+
+            s.CurrentHealth = 10;
+            Assert.True(skills[5].UseSkill(s.RealDamage()));
+            Assert.Equal(10 + 0.3f * s.RealMaxHealth, s.CurrentHealth, 3);
+            Assert.False(skills[5].UseSkill(s.RealDamage()));
+            Assert.Empty(Host.Errors);
+        }
     }
 }
