@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ScannerTests
+    {
+        [Theory]
+        [InlineData(3f, true)]
+        [InlineData(20f, false)]
+        public void Job25_PlayerControllerMovesItsMarkerTowardsAnExitItScans(float exitDistance, bool moves)
+        {
+            TestWorld.Start();
+            PlayerController pc = null;
+            Host.Build(() =>
+            {
+                GameObject player = new GameObject("Player");
+                player.AddComponent<Rigidbody>();
+                pc = player.AddComponent<PlayerController>();
+                pc._destinationMarker = new GameObject("Marker").transform;
+                GameObject exit = new GameObject("Exit");
+                exit.AddComponent<Exit>();
+                exit.AddComponent<SphereCollider>().radius = 0.5f;
+                exit.transform.position = new Vector3(0f, 0f, exitDistance);
+            });
+            pc.Init();
+            Vector3 start = pc._destinationMarker.position;
+
+            Host.RunFor(1.2f);
+
+            Vector3 marker = pc._destinationMarker.position;
+            if (moves)
+            {
+                Assert.True(marker.z > start.z + 0.5f);
+                Assert.Equal(start.x, marker.x, 3);
+            }
+            else
+                Assert.Equal(start, marker);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
