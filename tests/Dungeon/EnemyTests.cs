@@ -44,5 +44,53 @@ namespace Game.Tests
             Assert.Equal(health, data.Stats.CurrentHealth);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void EnemyHitsAreResistedBlockedByArmourThornedBackAndSilencedByIntimidate()
+        {
+            PlayerData data = DungeonWorld.Start(10);
+            DungeonWorld.Dungeon();
+            Buckler shield = new Buckler();
+            shield.Init(1, 1);
+            Ui.Set(shield.BaseDefense, "_armorValue", 1f);
+            data.Inventory.AddToInventory(shield);
+            data.Inventory.EquipLeftHand(shield);
+            PlayerStats s = data.Stats;
+            s.Armor = 0f;
+            s.ResistancePhysical = 0.5f;
+            s.ThornsDamage = 0.25f;
+            Enemy e = DungeonWorld.OneEnemyNearStart(1);
+            Host.Frame();
+            Ui.Set(e, "_health", 1000f);
+            Ui.Set(e, "_resPhysical", 0.5f);
+            foreach (string f in new[] { "_occultDamage", "_bioDamage", "_fireDamage" }) Ui.Set(e, f, 0f);
+            Ui.Set(e, "_physicalDamage", 8f);
+            HashSet<string> seen = new HashSet<string>();
+            float health = s.CurrentHealth;
+
+            DungeonWorld.RunUntil(() => s.CurrentHealth < health, 10f);
+            Assert.Equal(health - 4f, s.CurrentHealth, 3);
+            DungeonWorld.RunUntil(() => { seen.UnionWith(DungeonWorld.Texts()); return seen.Contains("2 (2-0)"); }, 1f);
+            Assert.Contains("2 (2-0)", seen);
+
+            s.MaxArmor = 1f;
+            s.Armor = 1.5f;
+            health = s.CurrentHealth;
+            seen.Clear();
+            DungeonWorld.RunUntil(() => { seen.UnionWith(DungeonWorld.Texts()); return seen.Contains("Armor block"); }, 3f);
+            Assert.Contains("Armor block", seen);
+            Assert.Equal(health, s.CurrentHealth);
+
+            s.Armor = 0f;
+            Skill intimidate = data.Skills.ActiveSkills[4];
+            intimidate.CurrentLevel = 9;
+            Assert.True(intimidate.UseSkill(s.RealDamage()));
+            health = s.CurrentHealth;
+            DungeonWorld.Run(3.5f);
+            Assert.Equal(health, s.CurrentHealth);
+            DungeonWorld.RunUntil(() => s.CurrentHealth < health, 3f);
+            Assert.Equal(health - 4f, s.CurrentHealth, 3);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
