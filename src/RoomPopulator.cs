@@ -48,9 +48,10 @@ public class RoomPopulator : MonoBehaviour
 
         PlaceStart(false);
 
-        IntVector2 pos = _rootLeaf.GetRandomPoint();
+        // On a section centre, which the player's search always passes, as it does the hatch.
+        IntVector2 pos = _rootLeaf.GetRandomLeaf().SectionCenter();
 
-        GameObject enemy = InstantiateResource(BossPath(), pos, true);
+        GameObject enemy = InstantiateResource(BossPath(), pos, false);
         // DynamicMap stores rows with the opposite sign, hence the negated y.
         DynamicMap.Instance.SetNode(pos.x, pos.y * -1, 100);
 

@@ -78,5 +78,20 @@ namespace Game.Tests
             Assert.NotEqual(monsters, data.Stats.MonsterSeeds);
             Assert.Empty(Host.Errors);
         }
+
+        [Theory]
+        [InlineData(102)]
+        [InlineData(103)]
+        public void OnABossLevelThePlayerMeetsTheBoss(int seed)
+        {
+            PlayerData data = DungeonWorld.Start(seed);
+            data.AboutToFightBoss = true;
+            DungeonWorld.Dungeon();
+
+            DungeonWorld.RunUntil(() => data.Stats.CurrentHealth < data.Stats.RealMaxHealth, 150f);
+
+            Assert.True(data.Stats.CurrentHealth < data.Stats.RealMaxHealth);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
