@@ -46,24 +46,27 @@ namespace Game.Tests
             LevelGenerator.Instance.Enemies = new List<Enemy>();
         }
 
-        /// <summary>Keeps only the first enemy and puts it on a floor cell the given steps from the
-        /// player's start cell; returns it.</summary>
-        public static Enemy OneEnemyNearStart(int steps)
+        /// <summary>Keeps only the first enemies, one per given distance, each put on its own floor cell
+        /// that many steps from the player's start cell; returns them.</summary>
+        public static Enemy[] EnemiesNearStart(params int[] steps)
         {
-            Enemy keep = LevelGenerator.Instance.Enemies[0];
-            LevelGenerator.Instance.Enemies.RemoveAt(0);
+            Enemy[] keep = LevelGenerator.Instance.Enemies.Take(steps.Length).ToArray();
+            LevelGenerator.Instance.Enemies.RemoveRange(0, steps.Length);
             ClearEnemies();
-            LevelGenerator.Instance.Enemies.Add(keep);
+            LevelGenerator.Instance.Enemies.AddRange(keep);
             IntVector2 s = LevelGenerator.Instance.StartPosition();
-            AStar.PathNode[,] nodes = Nodes(Player.AStarObject);
-            foreach (AStar.PathNode n in nodes)
-                if (n != null && n.Cost == 1 && System.Math.Abs(n.Position.x - s.x) + System.Math.Abs(n.Position.y + s.y) == steps)
-                {
-                    keep.transform.position = new Vector3(n.Position.x + 0.5f, 0f, -n.Position.y - 0.5f);
-                    break;
-                }
+            List<AStar.PathNode> used = new List<AStar.PathNode>();
+            for (int i = 0; i < steps.Length; i++)
+            {
+                AStar.PathNode n = Nodes(Player.AStarObject).Cast<AStar.PathNode>().First(c => c != null && c.Cost == 1 && !used.Contains(c)
+                    && System.Math.Abs(c.Position.x - s.x) + System.Math.Abs(c.Position.y + s.y) == steps[i]);
+                used.Add(n);
+                keep[i].transform.position = new Vector3(n.Position.x + 0.5f, 0f, -n.Position.y - 0.5f);
+            }
             return keep;
         }
+
+        public static Enemy OneEnemyNearStart(int steps) { return EnemiesNearStart(steps)[0]; }
 
         public static AStar.PathNode[,] Nodes(AStar a) { return Ui.Get<AStar.PathNode[,]>(a, "_nodes"); }
 

@@ -71,5 +71,21 @@ namespace Game.Tests
             Assert.False(skills[5].UseSkill(s.RealDamage()));
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void IntimidateHoldsTheThreeNearestEnemiesWithinFive()
+        {
+            PlayerData data = DungeonWorld.Start(16);
+            DungeonWorld.Dungeon();
+            Enemy[] enemies = DungeonWorld.EnemiesNearStart(1, 2, 2, 3, 9);
+            Host.Frame();
+            Skill intimidate = data.Skills.ActiveSkills[4];
+            intimidate.CurrentLevel = 1;
+
+            Assert.True(intimidate.UseSkill(data.Stats.RealDamage()));
+
+            Assert.Equal(new[] { true, true, true, false, false }, enemies.Select(e => e._pathFinder.IsPaused));
+            Assert.Empty(Host.Errors);
+        }
     }
 }
