@@ -553,6 +553,9 @@ public class Enemy : Detectable
             Debug.Log("ImmobilizedDuration: not dead");
             _immobilized = false;
             _pathFinder.IsPaused = false;
+            // A chase stopped by the pause does not restart by itself.
+            if (_isPursuing && !_isAttacking)
+                _pathFinder.MoveToNext();
         }
 
         Debug.Log("ImmobilizedDuration: finished");

@@ -87,5 +87,26 @@ namespace Game.Tests
             Assert.Equal(new[] { true, true, true, false, false }, enemies.Select(e => e._pathFinder.IsPaused));
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void AnIntimidatedEnemyChasesAgainAfterTheHold()
+        {
+            PlayerData data = DungeonWorld.Start(20);
+            DungeonWorld.Dungeon();
+            Enemy[] enemies = DungeonWorld.EnemiesNearStart(1, 5);
+            Host.Frame();
+            foreach (Enemy e in enemies) { Ui.Set(e, "_health", 1e6f); Ui.Set(e, "_resPhysical", 1f); }
+            foreach (string f in new[] { "_occultDamage", "_bioDamage", "_fireDamage", "_physicalDamage" }) Ui.Set(enemies[0], f, 0f);
+            DungeonWorld.RunUntil(() => enemies[1]._pathFinder.IsMoving, 5f);
+            Skill intimidate = data.Skills.ActiveSkills[4];
+            intimidate.CurrentLevel = 1;
+            Assert.True(intimidate.UseSkill(data.Stats.RealDamage()));
+            float health = data.Stats.CurrentHealth;
+
+            DungeonWorld.RunUntil(() => data.Stats.CurrentHealth < health, 10f);
+
+            Assert.True(data.Stats.CurrentHealth < health);
+            Assert.Empty(Host.Errors);
+        }
     }
 }
