@@ -1,0 +1,44 @@
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WalkTests
+    {
+        [Fact]
+        public void Job8_PlayerWalksToTheHatchAndTheNextLevelLoads()
+        {
+            PlayerData data = DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            DungeonWorld.ClearEnemies();
+            Assert.Equal(1, data.Stats.DungeonLevel);
+
+            DungeonWorld.RunUntil(() => data.Stats.DungeonLevel == 2);
+
+            Assert.Equal(2, data.Stats.DungeonLevel);
+            Assert.Equal(10, data.Stats.CurrentExperience);
+            Assert.StartsWith("2 ", Ui.Get<Text>(InGameUI.Instance, "_dungeonLevel").text);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Theory]
+        [InlineData(1f, true)]
+        [InlineData(-1f, false)]
+        public void Job8_EnemySetToAttackIsWalkedToOneSetToAvoidIsNot(float behaviour, bool chased)
+        {
+            PlayerData data = DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            Enemy e = DungeonWorld.OneEnemyNearStart(3);
+            data.Behaviour.BehaviourValues[e.Type] = behaviour;
+            PathFinderController player = DungeonWorld.Player;
+
+            bool walkedTo = false;
+            DungeonWorld.RunUntil(() => walkedTo |= e._pathFinder.enabled && player.GoalPosition.Equals(e._pathFinder.CurrentPosition), 8f);
+
+            Assert.Equal(chased, walkedTo);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
