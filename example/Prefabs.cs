@@ -139,7 +139,7 @@ namespace Example
             Ui.Set(enemy, "_enemySfx", Sfx(go));
             enemy._pathFinder = pathFinder;
             enemy._attackCollider = Trigger(go, "Attack Trigger", 1.2f);
-            enemy._detectionCollider = Trigger(go, "Detection Trigger", 4f);
+            enemy._detectionCollider = Trigger(go, "Detection Trigger", boss ? 12f : 4f);
             return go;
         }
 

@@ -48,10 +48,9 @@ public class RoomPopulator : MonoBehaviour
 
         PlaceStart(false);
 
-        // On a section centre, which the player's search always passes, as it does the hatch.
-        IntVector2 pos = _rootLeaf.GetRandomLeaf().SectionCenter();
+        IntVector2 pos = _rootLeaf.GetRandomPoint();
 
-        GameObject enemy = InstantiateResource(BossPath(), pos, false);
+        GameObject enemy = InstantiateResource(BossPath(), pos, true);
         // DynamicMap stores rows with the opposite sign, hence the negated y.
         DynamicMap.Instance.SetNode(pos.x, pos.y * -1, 100);
 
