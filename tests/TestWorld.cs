@@ -20,5 +20,17 @@ namespace Game.Tests
             Scenes.Register();
             return dataPath;
         }
+
+        /// <summary>A first launch played into the first dungeon level, the intro hint already seen
+        /// (so no dialog pauses the game).</summary>
+        public static string InDungeon(int seed = 1)
+        {
+            string data = Start();
+            UnityEngine.Random.InitState(seed);
+            PlayerPrefs.SetInt("ShownHint1", 1);
+            Host.LoadScene("Start");
+            Host.Frames(43);
+            return data;
+        }
     }
 }

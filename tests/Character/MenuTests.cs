@@ -42,7 +42,7 @@ namespace Game.Tests
         [Fact]
         public void DeathPlaysDieSavesAndRestartsAtFirstLevelWithFullHealth()
         {
-            string data = Saves.InDungeon();
+            string data = TestWorld.InDungeon();
             PlayerStats stats = PlayerData.Instance.Stats;
             stats.DungeonLevel = 5;
             PlayerData.Instance.AboutToFightBoss = true;
@@ -65,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void MainMenuAudioAboutAndExit()
         {
-            string data = Saves.InDungeon();
+            string data = TestWorld.InDungeon();
             InGameUI.Instance.OpenMainMenu();
             UIMainMenu menu = Object.FindObjectOfType<UIMainMenu>();
             Assert.Equal("Audio: on", menu._audioText.text);

@@ -11,7 +11,7 @@ namespace Game.Tests
         /// <summary>A new character given a level, gold, a vest worn and a machete in the left hand.</summary>
         static string Played()
         {
-            string data = Saves.InDungeon(3);
+            string data = TestWorld.InDungeon(3);
             PlayerInventory inventory = PlayerData.Instance.Inventory;
             PlayerData.Instance.Stats.AssignExperience(55);
             inventory.Gold = 321;
@@ -59,7 +59,7 @@ namespace Game.Tests
         [InlineData(false)]
         public void CloudDifferingFromDiskOffersTheChoice(bool cloud)
         {
-            string data = Saves.InDungeon();
+            string data = TestWorld.InDungeon();
             byte[] oldCloud = File.ReadAllBytes(Saves.Cloud(data));
             PlayerData.Instance.Stats.AssignExperience(55);
             File.WriteAllBytes(Saves.Cloud(data), oldCloud);

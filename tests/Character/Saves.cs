@@ -24,18 +24,6 @@ namespace Game.Tests
             File.WriteAllBytes(Cloud(data), bytes);
         }
 
-        /// <summary>A first launch on a new folder, played into the dungeon (the intro hint already
-        /// seen, so no dialog pauses the game).</summary>
-        public static string InDungeon(int seed = 1)
-        {
-            string data = TestWorld.Start();
-            Random.InitState(seed);
-            PlayerPrefs.SetInt("ShownHint1", 1);
-            Host.LoadScene("Start");
-            Host.Frames(43);
-            return data;
-        }
-
         /// <summary>A fresh launch on the folder, loading "Start" until the character is ready.</summary>
         public static void Relaunch(string data)
         {

@@ -3,17 +3,12 @@ using UnityEngine;
 
 namespace Game.Tests
 {
-    /// <summary>The game as the example starts it: a new character in the first dungeon level,
-    /// the first-run hint already seen.</summary>
+    /// <summary>The game as the example starts it: a new character in the first dungeon level.</summary>
     static class Play
     {
         public static InGameUI Dungeon(int seed = 6)
         {
-            TestWorld.Start();
-            Random.InitState(seed);
-            PlayerPrefs.SetInt("ShownHint1", 1);
-            Host.LoadScene("Start");
-            Host.Frames(40);
+            TestWorld.InDungeon(seed);
             return InGameUI.Instance;
         }
 
