@@ -125,8 +125,6 @@ namespace UnityEngine
             set { World.Retag(this, m_Tag, value); m_Tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_Tag == tag; }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -239,7 +237,6 @@ namespace UnityEngine
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
@@ -312,7 +309,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
         public int childCount { get { return m_Children.Count; } }
 
         public void SetParent(Transform newParent, bool worldPositionStays)

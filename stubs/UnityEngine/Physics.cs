@@ -135,8 +135,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        [SerializeField] bool m_IsKinematic = true;
-        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
     }
 
     public static class Physics

@@ -31,7 +31,7 @@ namespace UnityEngine
         internal static void Reset() { s_Time = 0; s_DeltaTime = 0; s_TimeScale = 1f; s_Realtime = 0; }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, A = 97, T = 116 }
+    public enum KeyCode { None = 0, Escape = 27, A = 97, T = 116 }
 
     public static class Input
     {
@@ -57,7 +57,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Host.Write("Warning: " + message); }
         public static void LogError(object message) { Host.Write("Error: " + message); }
 
         public static void LogException(Exception exception)
