@@ -31,7 +31,7 @@ public class Rage : Skill
     
     float BuffValue(int level)
     {
-        return level/2;
+        return level/2f;
     }
     
     public override bool UseSkill(Damage[] baseDamage) {

@@ -34,13 +34,13 @@ public class Smash : Skill
             return false;
         }
 
-        // Increases the damage for this by our current level...
+        // Raises the damage by the spec's percentage, once for every target.
+        foreach (Damage d in baseDamage)
+        {
+            d.Value *= 1 + DamageCalc(_currentLevel);
+        }
         foreach (Enemy e in _availableEnemies)
         {
-            foreach (Damage d in baseDamage) 
-            {
-                d.Value *= DamageCalc(_currentLevel);
-            }
             e.TakeDamage(baseDamage, true);
         }
         

@@ -13,18 +13,14 @@ namespace Game.Tests
         {
             PlayerData data = DungeonWorld.Start(16);
             DungeonWorld.Dungeon();
-            BaseImplant implant = new BaseImplant();
-            implant.Init(8, 8);
-            implant.AssignProperty(new SkillBash());
-            string text = implant.Properties[0].Description;
-            int n = int.Parse(text.Substring("Active skill: Bash (".Length).TrimEnd(')'));
             Enemy e = DungeonWorld.OneEnemyNearStart(1);
             Host.Frame();
             Ui.Set(e, "_health", 1000f);
             Ui.Set(e, "_resPhysical", 0f);
 
-            data.Inventory.AddToInventory(implant);
-            data.Inventory.EquipImplant(implant, 0);
+            BaseImplant implant = Implant(data, new SkillBash(), 8);
+            string text = implant.Properties[0].Description;
+            int n = int.Parse(text.Substring("Active skill: Bash (".Length).TrimEnd(')'));
             UIUseSkillButton button = InGameUI.Instance._useSkillButtons[0];
 
             Assert.Equal(n, data.Skills.ActiveSkills[0].CurrentLevel);
@@ -37,6 +33,52 @@ namespace Game.Tests
 
             data.Inventory.Unequip(implant);
             Assert.False(button.gameObject.activeSelf);
+            Assert.Empty(Host.Errors);
+        }
+
+        /// <summary>An implant of the given grade with the one skill property, put in the first implant slot.</summary>
+        static BaseImplant Implant(PlayerData data, ItemProperty skill, int grade)
+        {
+            BaseImplant implant = new BaseImplant();
+            implant.Init(grade, grade);
+            implant.AssignProperty(skill);
+            data.Inventory.AddToInventory(implant);
+            data.Inventory.EquipImplant(implant, 0);
+            return implant;
+        }
+
+        [Fact]
+        public void SmashAtLevelOneDealsEachEnemyInReachAQuarterMoreDamage()
+        {
+            PlayerData data = DungeonWorld.Start(16);
+            DungeonWorld.Dungeon();
+            Enemy[] enemies = DungeonWorld.EnemiesNearStart(1, 2);
+            Host.Frame();
+            foreach (Enemy e in enemies) { Ui.Set(e, "_health", 1000f); Ui.Set(e, "_resPhysical", 0f); }
+            Implant(data, new SkillSmash(), 1);
+            float normal = data.Stats.RealDamage().Sum(d => d.Value);
+
+            InGameUI.Instance._useSkillButtons[0].GetComponent<Button>().onClick.Invoke();
+
+            Assert.Equal(1, data.Skills.ActiveSkills[1].CurrentLevel);
+            Assert.All(enemies, e => Assert.Equal(1000f - 1.25f * normal, Ui.Get<float>(e, "_health"), 3));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void BlindingRageAtLevelOneAddsHalfToDamageUntilItTimesOut()
+        {
+            PlayerData data = DungeonWorld.Start(16);
+            DungeonWorld.Dungeon();
+            DungeonWorld.ClearEnemies();
+            Implant(data, new SkillRage(), 1);
+            float damage = data.Stats.DamageMultiplier;
+
+            InGameUI.Instance._useSkillButtons[0].GetComponent<Button>().onClick.Invoke();
+
+            Assert.Equal(damage + 0.5f, data.Stats.DamageMultiplier);
+            DungeonWorld.Run(10.5f);
+            Assert.Equal(damage, data.Stats.DamageMultiplier);
             Assert.Empty(Host.Errors);
         }
 
