@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>A fresh application start on an empty data folder, with the example's scenes and
     /// prefabs registered.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class IntroTests
     {

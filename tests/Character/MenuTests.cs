@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class MenuTests
     {
@@ -82,6 +82,7 @@ namespace Game.Tests
             Assert.Equal("Audio: on", menu._audioText.text);
             Assert.Equal(1, PlayerPrefs.GetInt("Audio"));
             Host.Frame();
+            source.Stop();
             sfx.PlayDie();
             Assert.True(source.isPlaying && !source.mute);
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Example;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class SaveTests
     {

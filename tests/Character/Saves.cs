@@ -1,7 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>Reads and writes the save files the way the game and its cloud stand-in do.</summary>
     static class Saves

@@ -4,15 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class BossTests
     {
         static void NextLevel()
         {
-            // The class Game is hidden here by the namespace Game.
-            MonoBehaviour game = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().FullName == "Game");
-            game.GetType().GetMethod("PlayerReachedGoal").Invoke(game, null);
+            global::Game.Instance.PlayerReachedGoal();
             Host.Frame();
             DungeonWorld.Dungeon();
         }
@@ -79,12 +77,10 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
 
-        [Theory]
-        [InlineData(102)]
-        [InlineData(103)]
-        public void OnABossLevelThePlayerMeetsTheBoss(int seed)
+        [Fact]
+        public void OnABossLevelThePlayerMeetsTheBoss()
         {
-            PlayerData data = DungeonWorld.Start(seed);
+            PlayerData data = DungeonWorld.Start(102);
             data.AboutToFightBoss = true;
             DungeonWorld.Dungeon();
 

@@ -4,7 +4,7 @@ using Example;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>A new character in the example's Start scene, then its first dungeon level built.</summary>
     static class DungeonWorld

@@ -3,7 +3,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class FightTests
     {

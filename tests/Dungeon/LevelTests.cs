@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class LevelTests
     {
@@ -67,7 +67,8 @@ namespace Game.Tests
 
             // An avoided enemy's weight (-100) raises its cell by 100 on the player's grid.
             a.CreateNode(1, 1, 1);
-            Assert.Equal("1,1", a.FindPath(new IntVector2(0, 1), new IntVector2(2, 1))[1].Position.x + ",1");
+            AStar.PathNode step = a.FindPath(new IntVector2(0, 1), new IntVector2(2, 1))[1];
+            Assert.Equal("1,1", step.Position.x + "," + step.Position.y);
             DynamicMap.Instance.SetNode(1, 1, 100);
             Assert.DoesNotContain(a.FindPath(new IntVector2(0, 1), new IntVector2(2, 1)), n => n.Position.x == 1 && n.Position.y == 1);
         }

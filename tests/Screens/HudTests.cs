@@ -3,9 +3,9 @@ using Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.Play;
+using static GameTests.Play;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class HudTests
     {

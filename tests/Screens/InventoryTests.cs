@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.Play;
+using static GameTests.Play;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class InventoryTests
     {

@@ -1,7 +1,7 @@
 using Example;
 using UnityEngine;
 
-namespace Game.Tests
+namespace GameTests
 {
     /// <summary>The game as the example starts it: a new character in the first dungeon level.</summary>
     static class Play

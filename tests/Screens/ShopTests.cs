@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.Play;
+using static GameTests.Play;
 
-namespace Game.Tests
+namespace GameTests
 {
     public class ShopTests
     {
