@@ -156,16 +156,13 @@ namespace Example
         /// <summary>A room, corridor or tile: the root is turned -90 degrees round x, as the models
         /// are, so its local y runs along world -z and a scale of (width, height, 1) covers the
         /// cells from its position towards +x and -z. A thin box collider lies on the floor.</summary>
-        public static GameObject Area(string name, bool collider)
+        public static GameObject Area(string name)
         {
             GameObject go = Model(name);
             go.transform.rotation = Quaternion.Euler(-90f, 0f, 0f);
-            if (collider)
-            {
-                BoxCollider box = go.AddComponent<BoxCollider>();
-                box.center = new Vector3(0.5f, 0.5f, 0f);
-                box.size = new Vector3(1f, 1f, 0.1f);
-            }
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0.5f, 0.5f, 0f);
+            box.size = new Vector3(1f, 1f, 0.1f);
             return go;
         }
 
@@ -175,8 +172,8 @@ namespace Example
             generator._floorPrefab = new[] { Host.BuildAsset(() => Model("floor")), Host.BuildAsset(() => Model("floor2")) };
             generator._floorDecoPrefab = new[] { Host.BuildAsset(() => Model("bones")), Host.BuildAsset(DecoTorch) };
             generator._wallPrefab = Host.BuildAsset(() => Model("wall"));
-            generator._testPrefab = Host.BuildAsset(() => Area("room", true));
-            generator._corridorPrefab = Host.BuildAsset(() => Area("corridor", true));
+            generator._testPrefab = Host.BuildAsset(() => Area("room"));
+            generator._corridorPrefab = Host.BuildAsset(() => Area("corridor"));
             generator._centerPrefab = Host.BuildAsset(() => Model("center"));
         }
 

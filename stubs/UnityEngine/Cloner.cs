@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original == null) throw new ArgumentException("Instantiate: nothing to copy (null)");
             GameObject source = original as GameObject;
             if (source == null && original is Component) source = ((Component)original).gameObject;
             if (source == null) return original;

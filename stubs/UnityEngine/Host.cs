@@ -48,7 +48,6 @@ namespace UnityEngine
             DataPath = dataPath;
             System.IO.Directory.CreateDirectory(dataPath);
             PlayerPrefs.LoadFromDisk();
-            UnityEngine.Analytics.Analytics.Events.Clear();
             GooglePlayGamesWrapper.Reset();
         }
 

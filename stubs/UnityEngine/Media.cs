@@ -16,11 +16,7 @@ namespace UnityEngine
     {
         Material m_Material;
 
-        public Material material
-        {
-            get { return m_Material ?? (m_Material = new Material()); }
-            set { m_Material = value; }
-        }
+        public Material material { get { return m_Material ?? (m_Material = new Material()); } }
 
         /// <summary>The world box of a unit cube placed by the object's transform.</summary>
         public Bounds bounds
@@ -49,12 +45,12 @@ namespace UnityEngine
         [SerializeField] float m_Aspect = 16f / 9f;
 
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
-        public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
-        public float aspect { get { return m_Aspect; } set { m_Aspect = value; } }
+        public float nearClipPlane { get { return m_Near; } }
+        public float farClipPlane { get { return m_Far; } }
+        public float aspect { get { return m_Aspect; } }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+    public enum WrapMode { Once, Loop }
 
     public class AnimationClip : Object
     {
@@ -102,7 +98,7 @@ namespace UnityEngine
             if (c == null && m_Clip != null && m_Clip.name == name) c = m_Clip;
             if (c == null)
             {
-                Debug.Log("The animation state " + name + " could not be played because it couldn't be found!");
+                Debug.Log("Animation.Play: no clip called '" + name + "'");
                 return false;
             }
             Begin(c);
@@ -161,10 +157,8 @@ namespace UnityEngine
     {
         [SerializeField] float m_Rate = 10f;
 
-        /// <summary>Particles emitted so far (no simulation).</summary>
-        public int particleCount { get; private set; }
-
-        public void Emit(int count) { particleCount += count; }
+        /// <summary>Nothing is simulated.</summary>
+        public void Emit(int count) { }
 
         public EmissionModule emission { get { return new EmissionModule(this); } }
 

@@ -22,13 +22,12 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Messages.Find(GetType(), methodName);
-            if (m == null) throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started!");
+            if (m == null) throw new ArgumentException("StartCoroutine: " + GetType().Name + " has no method " + methodName);
             return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
 
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => ReferenceEquals(c.m_Root, routine)); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
     }
 
@@ -67,7 +66,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (owner.m_GameObject == null || !owner.m_GameObject.activeInHierarchy || owner.m_Destroyed)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + (owner.m_GameObject == null ? "" : owner.name) + "' is inactive!");
+                Debug.LogError("StartCoroutine: not run, as '" + (owner.m_GameObject == null ? "" : owner.name) + "' is not active");
                 return null;
             }
             Coroutine c = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
@@ -169,8 +168,6 @@ namespace UnityEngine
             methods[name] = found;
             return found;
         }
-
-        internal static bool Has(MonoBehaviour target, string name) { return Find(target.GetType(), name) != null; }
 
         /// <summary>Calls the message; an exception is logged, as Unity does, and the frame goes on.</summary>
         internal static object Send(MonoBehaviour target, string name, object arg = null)

@@ -8,10 +8,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_IsTrigger;
-        [SerializeField] bool m_Enabled = true;
 
         public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         public Rigidbody attachedRigidbody
         {
@@ -139,7 +137,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static bool Live(Collider c) { return !c.m_Destroyed && c.enabled && c.gameObject.activeInHierarchy; }
+        static bool Live(Collider c) { return !c.m_Destroyed && c.gameObject.activeInHierarchy; }
 
         /// <summary>True when the ray meets a collider of an active object within the distance;
         /// colliders the ray starts inside of are not met, as in Unity.</summary>

@@ -31,7 +31,7 @@ namespace UnityEngine
         internal static void Reset() { s_Time = 0; s_DeltaTime = 0; s_TimeScale = 1f; s_Realtime = 0; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, A = 97, T = 116 }
+    public enum KeyCode { Escape, A, T }
 
     public static class Input
     {
@@ -66,7 +66,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {
@@ -167,34 +167,30 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        internal readonly Type m_Required;
+        public RequireComponent(Type requiredComponent) { m_Required = requiredComponent; }
     }
 
     /// <summary>A web request. The game's time server is a game server that is not here: the
-    /// stand-in answers it itself with the current Unix time in seconds; any other address fails.</summary>
+    /// stand-in answers it itself with the current Unix time in seconds; any other address
+    /// answers an empty text.</summary>
     public class WWW : CustomYieldInstruction
     {
         readonly string m_Text = string.Empty;
-        readonly string m_Error;
 
         public WWW(string url)
         {
             if (url.EndsWith("/servertime.php"))
                 m_Text = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-            else
-                m_Error = "Cannot resolve destination host";
         }
 
         public string text { get { return m_Text; } }
-        public string error { get { return m_Error; } }
         public override bool keepWaiting { get { return false; } }
     }
 }
@@ -216,7 +212,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!s_Builders.ContainsKey(sceneName))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError("LoadScene: no scene called '" + sceneName + "' is registered");
                 return;
             }
             World.s_PendingScene = sceneName;
