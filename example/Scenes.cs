@@ -123,7 +123,15 @@ namespace Example
             Ui.Button("Shop", buttons, ui.OpenShop);
             Ui.Button("Time Warp", buttons, ui.UseTimewarp);
             Ui.Button("Band-aid", buttons, ui.DrinkHealthPotion);
-            new GameObject("Store").AddComponent<CompleteProject.Purchaser>().transform.SetParent(t, false);
+            Ui.Button("Close", ui._inventoryObject.transform, ui.CloseInventory);
+            Ui.Button("Close", ui._skillsObject.transform, ui.CloseSkills);
+            Ui.Button("Close", ui._behaviourObject.transform, ui.CloseNeuralNet);
+            Ui.Button("Close", ui._statsConfigObject.transform, ui.CloseStatsConfig);
+            Ui.Button("Close", ui._shopCanvas.transform, ui.CloseShop);
+            CompleteProject.Purchaser store = new GameObject("Store").AddComponent<CompleteProject.Purchaser>();
+            store.transform.SetParent(t, false);
+            foreach (int coins in new[] { 100, 500, 1000 })
+                Ui.Button(coins + " coins", ui._shopCanvas.transform, () => store.BuyConsumable(coins));
             return ui;
         }
 
@@ -177,9 +185,32 @@ namespace Example
             UIInventoryPopup popup = Ui.Add<UIInventoryPopup>("Item Popup", t, false);
             Ui.Set(popup, "_inventoryScreen", screen);
             Ui.Set(popup, "_implantSelectedActive", new[] { Ui.Node("Implant 1 Selected", popup.transform), Ui.Node("Implant 2 Selected", popup.transform, false), Ui.Node("Implant 3 Selected", popup.transform, false) });
-            Ui.Wire(popup, "_primaryDoSelectMainhand", "_primaryDoSelectOffhand", "_primaryDoSelectTorso", "_primaryDoSelectImplant1",
-                "_primaryDoSelectImplant2", "_primaryDoSelectImplant3", "_sidearmDoSelectMainhand", "_sidearmDoSelectOffhand",
-                "_upgradeDialog", "_upgradeErrorDialog", "_sellDialog", "_offSelectedActive");
+            Ui.WireButton(popup, "_equipMainhandButton", popup.EquipAsPrimary);
+            Ui.WireButton(popup, "_equipOffhandButton", popup.EquipAsSidearm);
+            Ui.WireButton(popup, "_primaryDoSelectMainhand", () => popup.DoEquipItemPrimary(true), false);
+            Ui.WireButton(popup, "_primaryDoSelectOffhand", () => popup.DoEquipItemPrimary(false), false);
+            Ui.WireButton(popup, "_primaryDoSelectTorso", () => popup.DoEquipArmor(0), false);
+            Ui.WireButton(popup, "_sidearmDoSelectMainhand", () => popup.DoEquipItemSidearm(true), false);
+            Ui.WireButton(popup, "_sidearmDoSelectOffhand", () => popup.DoEquipItemSidearm(false), false);
+            Ui.WireButton(popup, "_viewMainhandButton", () => popup.ViewOffhand(false));
+            Ui.WireButton(popup, "_viewOffhandButton", () => popup.ViewOffhand(true));
+            Ui.WireButton(popup, "_viewSidearmButton", popup.ViewSidearm);
+            for (int i = 0; i < 3; i++)
+            {
+                int slot = i;
+                Ui.WireButton(popup, "_primaryDoSelectImplant" + (slot + 1), () => popup.DoEquipImplant(slot), false);
+                Ui.WireButton(popup, "_viewImplantButton" + (slot + 1), () => popup.ViewImplant(slot));
+            }
+            Ui.WireButton(popup, "_sellButton", popup.SellItem);
+            Ui.WireButton(popup, "_upgradeButton", popup.OpenUpgradeDialog);
+            Ui.Button("Unequip", popup.transform, popup.UnequipItem);
+            Ui.Button("Close", popup.transform, screen.CloseItemPopup);
+            Ui.Wire(popup, "_upgradeDialog", "_upgradeErrorDialog", "_sellDialog", "_offSelectedActive");
+            Ui.Button("Yes", Ui.Get<GameObject>(popup, "_sellDialog").transform, popup.DoSellItem);
+            Ui.Button("No", Ui.Get<GameObject>(popup, "_sellDialog").transform, popup.HideSellDialog);
+            Ui.Button("Yes", Ui.Get<GameObject>(popup, "_upgradeDialog").transform, popup.DoUpgradeItem);
+            Ui.Button("No", Ui.Get<GameObject>(popup, "_upgradeDialog").transform, popup.CloseUpgradeDialog);
+            Ui.Button("Close", Ui.Get<GameObject>(popup, "_upgradeErrorDialog").transform, popup.CloseInsufficientFundsDialog);
             Ui.Set(screen, "_itemPopup", popup);
 
             List<UIInventoryButton> slots = new List<UIInventoryButton>();
@@ -195,6 +226,7 @@ namespace Example
             Ui.Get<Toggle>(screen, "_autosellToggleUnique").onValueChanged.AddListener(v => screen.ChangeAutosellUnique());
             Ui.Button("Sell All", t, screen.ShowSellAllDialog);
             Ui.Button("Yes", Ui.Get<GameObject>(screen, "_sellAllDialog").transform, screen.DoSellAll);
+            Ui.Button("No", Ui.Get<GameObject>(screen, "_sellAllDialog").transform, screen.HideSellAllDialog);
             return screen.gameObject;
         }
 
@@ -203,6 +235,7 @@ namespace Example
             UIBehaviourMod screen = Ui.Add<UIBehaviourMod>("Behaviour", parent, false);
             UIBehaviourEnemyDetails details = Ui.Add<UIBehaviourEnemyDetails>("Enemy Details", screen.transform, false);
             Ui.Wire(details);
+            Ui.Button("Close", details.transform, screen.CloseEnemyDetailsPopup);
             Ui.Set(screen, "_enemyDetailsPopup", details);
             Ui.Set(screen, "_enemySelectButtons", EnemyButtons("Enemy", PlayerStats.MAX_MONSTER_INDEX + 1, screen.transform));
             Ui.Set(screen, "_bossSelectButtons", EnemyButtons("Boss", PlayerStats.MAX_BOSS_INDEX + 1, screen.transform));
@@ -241,7 +274,11 @@ namespace Example
                 }
             }
             Ui.Set(screen, "_skills", tiers);
-            Ui.Wire(screen, "_skillInfoPopup");
+            GameObject info = Ui.Node("Skill Info Popup", screen.transform, false);
+            Ui.Set(screen, "_skillInfoPopup", info);
+            Ui.WireButton(screen, "_infoPlusButton", screen.OnAssignSkillpoint, true, info.transform);
+            Ui.Button("Close", info.transform, screen.OnCloseSkillPopup);
+            Ui.Wire(screen);
             return screen.gameObject;
         }
 
