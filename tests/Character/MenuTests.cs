@@ -5,6 +5,7 @@ using Example;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static GameTests.Play;
 
 namespace GameTests
 {
@@ -20,10 +21,10 @@ namespace GameTests
             Host.LoadScene("Start");
             Host.Frames(3);
             Assert.Contains("OnInitialized: PASS", Host.Log);
-            Purchaser store = Object.FindObjectOfType<Purchaser>();
+            PressChild(InGameUI.Instance, "Buttons/Shop");
             foreach (int coins in new[] { 100, 500, 1000 })
             {
-                store.BuyConsumable(coins);
+                PressChild(InGameUI.Instance._shopCanvas.transform, coins + " coins");
                 Assert.Contains("Purchasing product asychronously: 'coins_" + coins + "'", Host.Log);
                 Assert.Contains("OnPurchaseFailed: FAIL. Product: 'coins_" + coins + "', PurchaseFailureReason: PaymentDeclined", Host.Log);
             }

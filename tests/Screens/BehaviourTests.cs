@@ -63,7 +63,8 @@ namespace GameTests
             Assert.Equal(100, enemy._pathFinder.Weight);
             Choose(details, "_toggleSecondary", "_togglePrimary");
             Assert.Equal(-1f, behaviour.BehaviourWeapons[enemy.Type]);
-            mod.CloseEnemyDetailsPopup();
+            PressChild(details, "Close");
+            Assert.False(details.gameObject.activeSelf);
 
             Button(mod, "_bossSelectButtons", 1).GetComponent<Button>().onClick.Invoke();
             Assert.False(Field<GameObject>(details, "_behaviourContainer").activeSelf);

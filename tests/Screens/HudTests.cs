@@ -17,6 +17,12 @@ namespace GameTests
             Assert.Equal("1 (1)", ui._dungeonLevel.text);
             Assert.Equal(1f / 13f, ui._bossBar.fillAmount, 4);
             Assert.Equal(new[] { "100", "1" }, new[] { ui._coinsText.text, ui._healthPotionsText.text });
+            foreach (GameObject screen in new[] { ui._inventoryObject, ui._skillsObject, ui._behaviourObject, ui._statsConfigObject, ui._shopCanvas })
+            {
+                PressChild(ui, "Buttons/" + screen.name);
+                PressChild(screen.transform, "Close");
+                Assert.False(screen.activeSelf);
+            }
             ui.OpenInventory();
             ui.OpenNeuralNet();
             ui.CloseAll();

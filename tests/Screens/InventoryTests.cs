@@ -53,10 +53,9 @@ namespace GameTests
             Assert.Matches(@"^\w* ?[zZ]weihander \(2\)\nHands: 2\n\w+ dmg: \+\d+\nHit chance: \+\d+%\nAttack time: 1\.6$", text);
             Assert.StartsWith("Shank (1)\nHands: 1", Text(popup, "_equippedBaseText"));
 
-            popup.EquipAsPrimary();
-            Assert.True(Field<GameObject>(popup, "_primaryDoSelectMainhand").activeSelf);
+            Press(popup, "_equipMainhandButton");
             Assert.False(Field<GameObject>(popup, "_primaryDoSelectOffhand").activeSelf);
-            popup.DoEquipItemPrimary(true);
+            Press(popup, "_primaryDoSelectMainhand");
             Assert.Same(zwei, inv.RightHandItem);
             Assert.Contains(inv.InventoryItems, i => i is Shank);
             Assert.Equal("Item Icons/" + zwei.ResourceIcon, Sprite(Field<UIInventoryButton>(screen, "_equippedHandButton1"), "_iconImage"));
@@ -67,11 +66,17 @@ namespace GameTests
             Assert.Equal(hand.position, hand.GetChild(0).position);
 
             int gold = inv.Gold;
-            Click(screen, "0").SellItem();
+            Press(Click(screen, "0"), "_sellButton");
             Assert.Equal(gold + 1, inv.Gold);
             Assert.DoesNotContain(buckler, inv.InventoryItems);
             Assert.Equal("Item Icons/ui_inventory_grid", slots[2].GetComponent<Image>().sprite.name);
             Assert.Empty(Host.Errors);
+        }
+
+        static void Choose(UIInventoryScreen screen, InventoryItem item, params string[] buttons)
+        {
+            screen.OpenItemPopup(item, null);
+            foreach (string button in buttons) Press(Field<UIInventoryPopup>(screen, "_itemPopup"), button);
         }
 
         static string Stats()
@@ -104,33 +109,32 @@ namespace GameTests
             string before = Stats();
 
             UIInventoryPopup popup = Click(screen, "1");
-            popup.EquipAsPrimary();
+            Press(popup, "_equipMainhandButton");
             Assert.False(Field<GameObject>(popup, "_primaryDoSelectMainhand").activeSelf);
-            Assert.True(Field<GameObject>(popup, "_primaryDoSelectOffhand").activeSelf);
             popup.DoEquipItemPrimary(true);
             Assert.Null(inv.LeftHandItem);
-            PlayerEquip.Instance.EquipPrimaryOffhand(buckler);
-            PlayerEquip.Instance.EquipPrimaryMainhand(knife);
+            Choose(screen, buckler, "_equipMainhandButton", "_primaryDoSelectOffhand");
+            Choose(screen, knife, "_equipMainhandButton", "_primaryDoSelectMainhand");
             Assert.Equal(new InventoryItem[] { knife, buckler }, new[] { inv.RightHandItem, inv.LeftHandItem });
             Assert.Contains(shank, inv.InventoryItems);
-            PlayerEquip.Instance.EquipPrimaryMainhand(zwei);
+            Choose(screen, zwei, "_equipMainhandButton", "_primaryDoSelectMainhand");
             Assert.Equal(new InventoryItem[] { zwei, null }, new[] { inv.RightHandItem, inv.LeftHandItem });
             Assert.Contains(buckler, inv.InventoryItems);
             Assert.Contains(knife, inv.InventoryItems);
 
-            PlayerEquip.Instance.EquipPrimaryArmor(vest);
-            PlayerEquip.Instance.EquipPrimaryArmor(vest2);
+            Choose(screen, vest, "_equipMainhandButton", "_primaryDoSelectTorso");
+            Choose(screen, vest2, "_equipMainhandButton", "_primaryDoSelectTorso");
             Assert.Same(vest2, inv.TorsoItem);
             Assert.Contains(vest, inv.InventoryItems);
-            PlayerEquip.Instance.EquipImplant(implant, 0);
-            PlayerEquip.Instance.EquipImplant(implant2, 0);
+            Choose(screen, implant, "_equipMainhandButton", "_primaryDoSelectImplant1");
+            Choose(screen, implant2, "_equipMainhandButton", "_primaryDoSelectImplant1");
             Assert.Same(implant2, inv.Implants[0]);
             Assert.Contains(implant, inv.InventoryItems);
             Assert.Equal("Item Icons/implant", Sprite(Field<UIInventoryButton[]>(screen, "_implantButtons")[0], "_iconImage"));
 
             string equipped = Stats();
-            PlayerEquip.Instance.EquipSidearmMainhand(knife);
-            PlayerEquip.Instance.EquipSidearmOffhand(buckler);
+            Choose(screen, knife, "_equipOffhandButton", "_sidearmDoSelectMainhand");
+            Choose(screen, buckler, "_equipOffhandButton", "_sidearmDoSelectOffhand");
             Assert.Equal(new InventoryItem[] { knife, buckler }, new[] { inv.RightHandItemSecondary, inv.LeftHandItemSecondary });
             Assert.Equal("Item Icons/" + buckler.ResourceIcon, Sprite(Field<UIInventoryButton>(screen, "_equippedSecondaryHand2"), "_iconImage"));
             Assert.Equal(equipped, Stats());
@@ -139,7 +143,7 @@ namespace GameTests
             foreach (InventoryItem item in new InventoryItem[] { zwei, vest2, implant2, knife, buckler })
             {
                 screen.OpenItemPopup(item, null);
-                popup.UnequipItem();
+                PressChild(popup, "Unequip");
             }
             Assert.Equal(new InventoryItem[] { null, null, null, null, null },
                 new[] { inv.RightHandItem, inv.TorsoItem, inv.Implants[0], inv.RightHandItemSecondary, inv.LeftHandItemSecondary });
@@ -160,15 +164,21 @@ namespace GameTests
             int gold = inv.Gold;
 
             UIInventoryPopup popup = Click(screen, "_equippedHandButton1");
-            popup.SellItem();
-            Assert.True(Field<GameObject>(popup, "_sellDialog").activeSelf);
+            Transform sell = Field<GameObject>(popup, "_sellDialog").transform;
+            Press(popup, "_sellButton");
+            PressChild(sell, "No");
+            Assert.False(sell.gameObject.activeSelf);
             Assert.Same(shank, inv.RightHandItem);
-            popup.DoSellItem();
+            Press(popup, "_sellButton");
+            PressChild(sell, "Yes");
             Assert.Null(inv.RightHandItem);
             Assert.Equal(gold + 1, inv.Gold);
 
-            screen.ShowSellAllDialog();
-            screen.DoSellAll();
+            PressChild(screen, "Sell All");
+            PressChild(screen, "sellAllDialog/No");
+            Assert.Equal(2, inv.InventoryItems.Count);
+            PressChild(screen, "Sell All");
+            PressChild(screen, "sellAllDialog/Yes");
             Assert.Empty(inv.InventoryItems);
             Assert.Equal(gold + 3, inv.Gold);
 
@@ -176,18 +186,25 @@ namespace GameTests
             inv.AddToInventory(buckler);
             float armor = ((ShieldArmor)buckler.BaseDefense).ArmorValue;
             popup = Click(screen, "0");
+            Transform upgrade = Field<GameObject>(popup, "_upgradeDialog").transform, error = Field<GameObject>(popup, "_upgradeErrorDialog").transform;
             inv.Gold = 50;
-            popup.OpenUpgradeDialog();
+            Press(popup, "_upgradeButton");
             Assert.Equal("Current grade: 1/2\nUpgrade item for\n100 coins?", Text(popup, "_upgradeText"));
-            popup.DoUpgradeItem();
+            PressChild(upgrade, "Yes");
             Assert.Equal("Not enough coins!\nPrice: 100", Text(popup, "_upgradeErrorText"));
+            PressChild(error, "Close");
+            Assert.False(error.gameObject.activeSelf);
             Assert.Equal(1, buckler.Grade);
             inv.Gold = 150;
-            popup.DoUpgradeItem();
+            Press(popup, "_upgradeButton");
+            PressChild(upgrade, "No");
+            Assert.Equal(1, buckler.Grade);
+            Press(popup, "_upgradeButton");
+            PressChild(upgrade, "Yes");
             Assert.Equal(new[] { 2, 50 }, new[] { buckler.Grade, inv.Gold });
             Assert.True(((ShieldArmor)buckler.BaseDefense).ArmorValue > armor);
             Assert.Equal("2", Text(popup, "_iconGradeText"));
-            popup.OpenUpgradeDialog();
+            Press(popup, "_upgradeButton");
             Assert.Equal("Item cannot be upgraded at this time.\n Current grade: 2/2", Text(popup, "_upgradeErrorText"));
 
             Toggle normal = Field<Toggle>(screen, "_autosellToggleNormal"), unique = Field<Toggle>(screen, "_autosellToggleUnique");
@@ -266,13 +283,13 @@ namespace GameTests
             UIInventoryPopup popup = Click(screen, "1");
             Assert.Equal("Item Icons/ui_inventory_normal", Sprite(popup, "_itemIconType"));
             Assert.StartsWith("Shank (1)", Text(popup, "_equippedBaseText"));
-            popup.ViewOffhand(true);
+            Press(popup, "_viewOffhandButton");
             Assert.Equal("Buckler (2)\n" + buckler.BaseDefense.Description, Text(popup, "_equippedBaseText"));
             Assert.Equal("2", Text(popup, "_equippedIconGradeText"));
-            popup.ViewSidearm();
+            Press(popup, "_viewSidearmButton");
             Assert.Equal("No item equipped", Text(popup, "_equippedBaseText"));
             Assert.False(Field<Image>(popup, "_equippedItemIconType").gameObject.activeSelf);
-            popup.ViewOffhand(false);
+            Press(popup, "_viewMainhandButton");
             Assert.StartsWith("Zweihander (2)\nHands: 2", Text(popup, "_equippedBaseText").Replace("Hot z", "Z").Replace("Cult z", "Z"));
 
             popup = Click(screen, "0");
@@ -280,7 +297,7 @@ namespace GameTests
             Assert.Equal(viewed.Properties[0].Description + "\n", Text(popup, "_selectedExtraText"));
             Assert.Equal("No item equipped", Text(popup, "_equippedBaseText"));
             Assert.False(Field<GameObject>(popup, "_upgradeButton").activeSelf);
-            popup.ViewImplant(2);
+            Press(popup, "_viewImplantButton3");
             Assert.Equal("Implant (1)", Text(popup, "_equippedBaseText"));
             Assert.Equal(implant.Properties[0].Description + "\n", Text(popup, "_equippedExtraText"));
 

@@ -1,5 +1,7 @@
 using Example;
 using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
 
 namespace GameTests
 {
@@ -20,5 +22,18 @@ namespace GameTests
         }
 
         public static T Field<T>(object target, string field) { return Ui.Get<T>(target, field); }
+
+        /// <summary>Presses a button the user sees.</summary>
+        public static void Press(Transform button)
+        {
+            Assert.True(button.gameObject.activeInHierarchy, button.name + " is not shown");
+            button.GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>Presses the button a script's GameObject field holds.</summary>
+        public static void Press(object script, string field) { Press(Field<GameObject>(script, field).transform); }
+
+        /// <summary>Presses the button named by its path under the object.</summary>
+        public static void PressChild(Component parent, string path) { Press(parent.transform.Find(path)); }
     }
 }

@@ -23,7 +23,7 @@ namespace GameTests
             void Assign(int skill, int points)
             {
                 tiers.SelectMany(t => t).First(b => b.SkillId == skill).GetComponent<Button>().onClick.Invoke();
-                for (int i = 0; i < points; i++) screen.OnAssignSkillpoint();
+                for (int i = 0; i < points; i++) Press(screen, "_infoPlusButton");
             }
             Assert.Equal("oLLL", Locks());
 
@@ -49,6 +49,9 @@ namespace GameTests
             Assign(6, 1);
             Assert.Equal("oooo", Locks());
             Assert.Equal(1f, Field<Image>(tiers[3][0], "_skillIcon").color.r);
+            GameObject popup = Field<GameObject>(screen, "_skillInfoPopup");
+            PressChild(popup.transform, "Close");
+            Assert.False(popup.activeSelf);
             Assert.Empty(Host.Errors);
         }
     }
