@@ -58,6 +58,7 @@ public class PlayerData : MonoBehaviour {
 
   int _serverTime = -1;
   bool _isCheckingForIdleTime = true;
+  bool _isDataInitialized = false;
 
   public PlayerStats Stats
   {
@@ -161,6 +162,7 @@ public class PlayerData : MonoBehaviour {
         InGameUI.Instance.PrintDebugText("Cannot get servertime");
         _serverTime = -1;
       }
+      www.Dispose();
     }
   }
 
@@ -202,6 +204,7 @@ public class PlayerData : MonoBehaviour {
     Skills.AssignLoadedSkillPoints();
     Stats.SetHealthToMax();
     Stats.SetBatteryToMax();
+    _isDataInitialized = true;
     InGameUI.Instance.PrintDebugText("Data initialized.");
 
     if (ON_PLAYER_DATA_LOADED != null)
@@ -361,7 +364,7 @@ public class PlayerData : MonoBehaviour {
 
   public SaveDataStructure GetDataStructure()
   {
-    if (Stats == null || Skills == null || Inventory == null || Behaviour == null)
+    if (!_isDataInitialized || Stats == null || Skills == null || Inventory == null || Behaviour == null)
     {
       return null;
     }
@@ -522,8 +525,8 @@ public class PlayerData : MonoBehaviour {
     }
     else
     {
-      StopCoroutine(CheckForIdleTime());
-      StartCoroutine(CheckForIdleTime());
+      StopCoroutine("CheckForIdleTime");
+      StartCoroutine("CheckForIdleTime");
     }
 
 	}
@@ -533,7 +536,7 @@ public class PlayerData : MonoBehaviour {
     InGameUI.Instance.PrintDebugText("Checking idle time");
     _isCheckingForIdleTime = true;
 
-    while (Stats == null)
+    while (!_isDataInitialized)
     {
       yield return 0;
     }
@@ -762,9 +765,19 @@ public void StartTimewarp(bool doContinue = false)
     {
       BinaryFormatter bf = new BinaryFormatter();
       FileStream file = File.Open(Application.persistentDataPath + "/" + characterId.ToString() + "/" + filename, FileMode.Open);
-      object data = bf.Deserialize(file);
-      file.Close();
-      return data;
+      try
+      {
+        return bf.Deserialize(file);
+      }
+      catch
+      {
+        // a corrupt or truncated save counts as no save
+        return null;
+      }
+      finally
+      {
+        file.Close();
+      }
     }
     return null;
   }

@@ -180,7 +180,7 @@ namespace UnityEngine
     /// <summary>A web request. The game's time server is a game server that is not here: the
     /// stand-in answers it itself with the current Unix time in seconds; any other address
     /// answers an empty text.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly string m_Text = string.Empty;
 
@@ -192,6 +192,9 @@ namespace UnityEngine
 
         public string text { get { return m_Text; } }
         public override bool keepWaiting { get { return false; } }
+
+        /// <summary>Nothing is held here to release.</summary>
+        public void Dispose() { }
     }
 }
 

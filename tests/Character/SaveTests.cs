@@ -69,11 +69,31 @@ namespace GameTests
             Assert.True(ui._cloudLoadDialog.activeSelf);
             Assert.Equal("Load cloud\nlvl 0", ui._cloudCloudText.text);
             Assert.Equal("Load disk\nlvl 1", ui._cloudDiskText.text);
+            Host.SendApplicationPause(true);
+            Assert.Equal(1, Saves.OnDisk(data).StatsValues.CurrentLevel);
             if (cloud) ui.UseCloudGame(); else ui.UseDiskGame();
             Host.Frames(3);
             Assert.False(ui._cloudLoadDialog.activeSelf);
             Assert.Equal(cloud ? 0 : 1, PlayerData.Instance.Stats.CurrentLevel);
             Assert.Equal(cloud ? "0" : "1", ui._characterLevel.text);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void CorruptSaveOnDiskStillStartsAndOffersTheCloudSave()
+        {
+            string data = TestWorld.InDungeon();
+            PlayerData.Instance.Stats.AssignExperience(55);
+            byte[] disk = File.ReadAllBytes(Saves.Disk(data));
+            File.WriteAllBytes(Saves.Disk(data), disk.Take(disk.Length / 2).ToArray());
+
+            Saves.Relaunch(data);
+            InGameUI ui = InGameUI.Instance;
+            Assert.True(ui._cloudLoadDialog.activeSelf);
+            Assert.Equal("Load disk\nlvl 0", ui._cloudDiskText.text);
+            ui.UseCloudGame();
+            Host.Frames(3);
+            Assert.Equal(1, PlayerData.Instance.Stats.CurrentLevel);
             Assert.Empty(Host.Errors);
         }
 

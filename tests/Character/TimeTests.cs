@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -37,6 +38,26 @@ namespace GameTests
             Assert.Equal(PlayerData.Instance.Inventory.Gold, Saves.OnDisk(data).InventoryValues.Gold);
             Assert.Equal(warpsAfter, Saves.OnDisk(data).StatsValues.AmtTimewarps);
             Assert.InRange(Saves.OnDisk(data).StatsValues.WarpTime, warpTimeAfter, warpTimeAfter + 5);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TimeAwayCountsFromTheSaveChosenAfterTheServerAnswered()
+        {
+            string data = TestWorld.InDungeon();
+            PlayerData.SaveDataStructure save = Saves.OnDisk(data);
+            save.Timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 7200;
+            Saves.WriteBoth(data, save);
+            save.StatsValues.TotalExperience = 1;
+            File.WriteAllBytes(Saves.Cloud(data), Serialization.SerializeToByteArray(save));
+
+            Saves.Relaunch(data);
+            Host.RunFor(8f);
+            InGameUI ui = InGameUI.Instance;
+            Assert.True(ui._cloudLoadDialog.activeSelf);
+            ui.UseDiskGame();
+            Host.RunFor(8f, 0.05f, 400);
+            Assert.Equal("You have been away for 2 hours and the cyborc has earned you 2 timewarps and 20 coins!", ui._dialogText.text);
             Assert.Empty(Host.Errors);
         }
 
