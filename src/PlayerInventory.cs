@@ -787,8 +787,8 @@ public class PlayerInventory
     }
 
     /// <summary>
-    /// Effects are removed only for the set that is active; the item then joins the loose items
-    /// with no space check.
+    /// Effects are removed for armour, which is always active, and otherwise only for the set that
+    /// is active; the item then joins the loose items with no space check.
     /// </summary>
     public void Unequip(InventoryItem item)
     {
@@ -797,7 +797,7 @@ public class PlayerInventory
 
         bool doUnequip = false;
 
-        if (IsEquippedPrimary(item) && !_isUsingSecondaryWeapons)
+        if (IsEquippedPrimary(item) && (!_isUsingSecondaryWeapons || item.Type == InventoryItem.ItemType.ARMOR))
         {
             doUnequip = true;
         }
@@ -822,7 +822,7 @@ public class PlayerInventory
 
         bool doUnequip = false;
 
-        if (IsEquippedPrimary(item) && !_isUsingSecondaryWeapons)
+        if (IsEquippedPrimary(item) && (!_isUsingSecondaryWeapons || item.Type == InventoryItem.ItemType.ARMOR))
         {
             doUnequip = true;
         }

@@ -267,6 +267,28 @@ namespace GameTests
         }
 
         [Fact]
+        public void ArmourTakenOffWhileTheSidearmsAreInUseTakesItsArmourWithIt()
+        {
+            InGameUI ui = Dungeon();
+            PlayerData data = PlayerData.Instance;
+            float armor = data.Stats.Armor;
+            LeatherVest vest = Item<LeatherVest>();
+            data.Inventory.AddToInventory(vest);
+            UIInventoryScreen screen = Open(ui);
+            Choose(screen, vest, "_equipMainhandButton", "_primaryDoSelectTorso");
+            Assert.NotEqual(armor, data.Stats.Armor);
+            data.Behaviour.BehaviourWeapons[0] = -1;
+            data.Inventory.SetWeaponset(0);
+            Assert.True(data.Inventory.IsUsingSecondaryWeapons);
+
+            screen.OpenItemPopup(vest, null);
+            PressChild(Field<UIInventoryPopup>(screen, "_itemPopup"), "Unequip");
+            Assert.Null(data.Inventory.TorsoItem);
+            Assert.Equal(armor, data.Stats.Armor);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
         public void PopupComparesWithTheViewedHandSetOrImplantSlot()
         {
             InGameUI ui = Dungeon();
