@@ -25,16 +25,13 @@ public class PlayerAnimations : MonoBehaviour {
 	void Start () {
 		StartCoroutine(UpdateDirection());
 		PlayWalk();
-		// OnBehaviourChanged is called here instead of being passed as a handler. It clears
-		// _lookAtEnemy right away and adds the null it returns.
-		PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED += OnBehaviourChanged();
+		PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED += OnBehaviourChanged;
 		PlayerData.Instance.Stats.ON_HIGH_DAMAGE += OnHighestDamageTaken;
 		PlayerData.Instance.Stats.ON_ARMOR_BLOCK += OnArmorBlock;
 		PlayerData.Instance.Inventory.ON_EQUIPMENT_CHANGED += OnEquipmentChanged;
 	}
 	void OnDestroy(){
-		// This calls OnBehaviourChanged again, which also clears _lookAtEnemy on destroy.
-		PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED -= OnBehaviourChanged();
+		PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED -= OnBehaviourChanged;
 		PlayerData.Instance.Stats.ON_HIGH_DAMAGE -= OnHighestDamageTaken;
 		PlayerData.Instance.Stats.ON_ARMOR_BLOCK -= OnArmorBlock;
 		PlayerData.Instance.Inventory.ON_EQUIPMENT_CHANGED -= OnEquipmentChanged;
@@ -42,9 +39,8 @@ public class PlayerAnimations : MonoBehaviour {
 	void OnArmorBlock(){
 		_playerSfx.PlayArmorBlock();
 	}
-	private PlayerBehaviour.BehaviourWeightChanged OnBehaviourChanged(){
+	private void OnBehaviourChanged(){
 		_lookAtEnemy = false;
-		return null;
 	}
 	//always look towards the direction of walking
 	IEnumerator UpdateDirection(){

@@ -341,13 +341,15 @@ public class PlayerEquip : MonoBehaviour
 				var count = (PlayerData.Instance.Inventory.RightHandItemSecondary != null &&
 				    PlayerData.Instance.Inventory.LeftHandItemSecondary != null) ? 2 : 1;
 
-				// Unlike the primary path, this branch shows no warning when there is no room, so
-				// the equip silently does nothing.
 				if (PlayerData.Instance.Inventory.HasInventorySpace(count))
 				{
 					PlayerData.Instance.Inventory.UnassignSecondary(PlayerData.Instance.Inventory.RightHandItemSecondary);
 					PlayerData.Instance.Inventory.UnassignSecondary(PlayerData.Instance.Inventory.LeftHandItemSecondary);
 					PlayerData.Instance.Inventory.EquipRightHandSecondary(item);
+				}
+				else
+				{
+					InGameUI.Instance.ShowAnnouncerText("Can't unequip current item");
 				}
 
 			}
