@@ -187,10 +187,11 @@ public class InGameUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unsubscribes from every event hooked up in OnDataReady. This assumes OnDataReady has run;
-	/// otherwise the removals do nothing.
+	/// Unsubscribes from the load event hooked up in Start and every event hooked up in
+	/// OnDataReady. If OnDataReady has not run, the removals after the first do nothing.
 	/// </summary>
 	void OnDestroy() {
+		PlayerData.Instance.ON_PLAYER_DATA_LOADED -= OnDataReady;
 		PlayerData.Instance.Stats.ON_LEVELLED_UP -= LevelledUp;
 		PlayerData.Instance.Stats.ON_EXPERIENCE_GAINED -= ExperienceGained;
 		PlayerData.Instance.Stats.ON_DUNGEON_LEVEL_CHANGED -= OnDungeonLevelChanged;
