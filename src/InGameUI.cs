@@ -83,6 +83,8 @@ public class InGameUI : MonoBehaviour {
 	}
 	
 	void OnDataReady() {
+		// Runs on the first load only; a later load reaches UpdateAll, subscribed below.
+		PlayerData.Instance.ON_PLAYER_DATA_LOADED -= OnDataReady;
 		PlayerData.Instance.Stats.ON_LEVELLED_UP += LevelledUp;
 		PlayerData.Instance.Stats.ON_EXPERIENCE_GAINED += ExperienceGained;
 		PlayerData.Instance.Stats.ON_DUNGEON_LEVEL_CHANGED += OnDungeonLevelChanged;
