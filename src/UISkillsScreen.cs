@@ -51,6 +51,12 @@ public class UISkillsScreen : MonoBehaviour
         PlayerData.Instance.Skills.ON_SKILLPOINTS_CHANGED += UpdateAll;
     }
 
+    void OnDestroy()
+    {
+        PlayerData.Instance.Stats.ON_LEVELLED_UP -= UpdateAll;
+        PlayerData.Instance.Skills.ON_SKILLPOINTS_CHANGED -= UpdateAll;
+    }
+
     void OnEnable() 
     {
         // Close skill popup just in case we missed when we closed popup
