@@ -38,6 +38,13 @@ public class UIStatsConfig : MonoBehaviour
         UpdateStats();
     }
 
+    void OnDestroy()
+    {
+        PlayerData.Instance.Stats.ON_LEVELLED_UP -= OnLevelUp;
+        PlayerData.Instance.ON_SHOULD_REFRESH_STATS -= UpdateStats;
+        PlayerData.Instance.Stats.ON_KILLCOUNT_CHANGED -= UpdateStats;
+    }
+
     void OnEnable() 
     {
         UpdateStats();
