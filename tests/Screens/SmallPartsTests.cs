@@ -55,7 +55,7 @@ namespace GameTests
                     ((RectTransform)row.transform).sizeDelta = new Vector2(80f, height);
                     GameObject text = Node("Text", Vector3.zero);
                     text.transform.SetParent(row.transform, false);
-                    ((RectTransform)text.transform).sizeDelta = new Vector2(80f, height);
+                    ((RectTransform)text.transform).sizeDelta = new Vector2(80f, 20f);
                 }
                 panel.AddComponent<UIFitToChildren>();
             });
