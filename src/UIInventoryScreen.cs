@@ -74,7 +74,7 @@ public class UIInventoryScreen : MonoBehaviour
         CloseItemPopup();
     }
 
-    void InDisable()
+    void OnDisable()
     {
         CloseItemPopup();
     }

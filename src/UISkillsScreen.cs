@@ -66,7 +66,7 @@ public class UISkillsScreen : MonoBehaviour
         LockTiers();
     }
 
-    void InDisable() 
+    void OnDisable() 
     {
         OnCloseSkillPopup();
     }
