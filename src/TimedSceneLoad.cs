@@ -22,7 +22,7 @@ public class TimedSceneLoad : MonoBehaviour
     {
         Debug.Log("LoadScene called.");
 
-        yield return new WaitForSeconds(1.0f);
+        yield return new WaitForSeconds(_waitTime);
         SceneManager.LoadScene(_sceneName);
     }
 }
