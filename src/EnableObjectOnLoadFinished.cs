@@ -9,8 +9,12 @@ public class EnableObjectOnLoadFinished : MonoBehaviour {
 	
 	void Start() 
 	{
-		// The handler is never removed, so it still runs after this object is destroyed.
 		PlayerData.Instance.ON_PLAYER_DATA_LOADED += OnPlayerDataLoaded;
+	}
+	
+	void OnDestroy()
+	{
+		PlayerData.Instance.ON_PLAYER_DATA_LOADED -= OnPlayerDataLoaded;
 	}
 	
 	void OnPlayerDataLoaded()
