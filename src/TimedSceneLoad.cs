@@ -13,6 +13,11 @@ public class TimedSceneLoad : MonoBehaviour
         PlayerData.Instance.ON_PLAYER_DATA_LOADED += LoadScene;
 	}
 
+    void OnDestroy()
+    {
+        PlayerData.Instance.ON_PLAYER_DATA_LOADED -= LoadScene;
+    }
+
     void LoadScene()
     {
         StartCoroutine(DelayedSceneLoad());
