@@ -239,7 +239,7 @@ public class UISkillsScreen : MonoBehaviour
         _infoIcon.sprite = Resources.Load<Sprite>("Skill Icons/" + skill.IconResource);
         _infoSkillPoints.text = skill.CurrentLevel.ToString();
 
-        if (PlayerData.Instance.Skills.UnusedSkillPoints <= 0) 
+        if (PlayerData.Instance.Skills.UnusedSkillPoints <= 0 || skill.IsMaxLevel()) 
         {
             _infoPlusButton.SetActive(false);
         }

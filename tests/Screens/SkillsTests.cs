@@ -37,7 +37,8 @@ namespace GameTests
             Assert.Equal("ooLL", Locks());
             Assert.Equal(1.125f, PlayerData.Instance.Stats.DamageMultiplier, 3);
             Assert.Equal("5", Field<Text>(tiers[0][0], "_skillLevelText").text);
-            Assign(0, 6);
+            Assign(0, 5);
+            Assert.False(Field<GameObject>(screen, "_infoPlusButton").activeSelf);
             Assert.Equal(10, skills.GetSkillById(0).CurrentLevel);
             Assert.Equal(20, skills.UnusedSkillPoints);
             Assert.StartsWith("MAX LEVEL. ", Text("_infoDescription"));
