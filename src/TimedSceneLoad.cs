@@ -13,6 +13,11 @@ public class TimedSceneLoad : MonoBehaviour
         PlayerData.Instance.ON_PLAYER_DATA_LOADED += LoadScene;
 	}
 
+    void OnDestroy()
+    {
+        PlayerData.Instance.ON_PLAYER_DATA_LOADED -= LoadScene;
+    }
+
     void LoadScene()
     {
         StartCoroutine(DelayedSceneLoad());
@@ -22,7 +27,7 @@ public class TimedSceneLoad : MonoBehaviour
     {
         Debug.Log("LoadScene called.");
 
-        yield return new WaitForSeconds(1.0f);
+        yield return new WaitForSeconds(_waitTime);
         SceneManager.LoadScene(_sceneName);
     }
 }

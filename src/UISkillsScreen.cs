@@ -51,6 +51,12 @@ public class UISkillsScreen : MonoBehaviour
         PlayerData.Instance.Skills.ON_SKILLPOINTS_CHANGED += UpdateAll;
     }
 
+    void OnDestroy()
+    {
+        PlayerData.Instance.Stats.ON_LEVELLED_UP -= UpdateAll;
+        PlayerData.Instance.Skills.ON_SKILLPOINTS_CHANGED -= UpdateAll;
+    }
+
     void OnEnable() 
     {
         // Close skill popup just in case we missed when we closed popup
@@ -60,7 +66,7 @@ public class UISkillsScreen : MonoBehaviour
         LockTiers();
     }
 
-    void InDisable() 
+    void OnDisable() 
     {
         OnCloseSkillPopup();
     }
@@ -233,7 +239,7 @@ public class UISkillsScreen : MonoBehaviour
         _infoIcon.sprite = Resources.Load<Sprite>("Skill Icons/" + skill.IconResource);
         _infoSkillPoints.text = skill.CurrentLevel.ToString();
 
-        if (PlayerData.Instance.Skills.UnusedSkillPoints <= 0) 
+        if (PlayerData.Instance.Skills.UnusedSkillPoints <= 0 || skill.IsMaxLevel()) 
         {
             _infoPlusButton.SetActive(false);
         }
