@@ -499,6 +499,9 @@ public class Enemy : Detectable
                         dmg += d.Value;
                     }
                     TakeDamage(attacks, false);
+                    // A reflection that kills this enemy ends the loop, so no attack follows its death.
+                    if (_isDead)
+                        yield break;
                 }
 
 

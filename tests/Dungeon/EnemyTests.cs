@@ -90,6 +90,10 @@ namespace GameTests
             Assert.Equal(health, s.CurrentHealth);
             DungeonWorld.RunUntil(() => s.CurrentHealth < health, 3f);
             Assert.Equal(health - 4f, s.CurrentHealth, 3);
+
+            s.ThornsDamage = 1000f;
+            DungeonWorld.RunUntil(() => e.IsDead, 3f);
+            Assert.True(Ui.Get<Animation>(e.GetComponent<EnemyAnimations>(), "_animator").IsPlaying("enemy" + e.Type + "_die"));
             Assert.Empty(Host.Errors);
         }
     }
