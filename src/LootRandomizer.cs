@@ -462,6 +462,7 @@ public class LootRandomizer {
             }
         }
 
+        prop.Init(iLevel);
         return prop;
     }
 }

@@ -58,6 +58,29 @@ namespace GameTests
             Assert.Empty(Host.Errors);
         }
 
+        [Fact]
+        public void MagicDamageAffixesAreRolledAtTheDropsLevel()
+        {
+            PlayerData data = DungeonWorld.Start(12);
+            PlayerInventory inv = data.Inventory;
+            int affixes = 0;
+            for (int seed = 0; seed < 20; seed++)
+            {
+                Random.InitState(seed);
+                LootRandomizer.RandomDrop(20, true);
+                InventoryItem item = inv.InventoryItems[inv.InventoryItems.Count - 1];
+                inv.InventoryItems.Remove(item);
+                if (item.IsUnique || item.Type == InventoryItem.ItemType.IMPLANT) continue;
+                // A second affix rolls at half the level, from a quarter of the item level up.
+                foreach (ItemProperty p in item.Properties.Where(p => p is PhysicalDamage || p is FireDamage || p is OccultDamage || p is BioDamage))
+                {
+                    Assert.True(p.Value >= item.ILevel / 4, p.Description + " on a level " + item.ILevel + " item");
+                    affixes++;
+                }
+            }
+            Assert.NotEqual(0, affixes);
+        }
+
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
