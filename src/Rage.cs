@@ -47,7 +47,7 @@ public class Rage : Skill
         
         PlayerData.Instance.StartCoroutine(PlayerData.Instance.DelayedCallback(_duration, OnTimeout));
         
-        return false;
+        return true;
     }
     
     void OnTimeout()

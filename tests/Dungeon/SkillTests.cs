@@ -95,7 +95,7 @@ namespace GameTests
             skills[5].CurrentLevel = 2;
             float damage = s.DamageMultiplier, speed = s.IncreasedAttackSpeed, armor = s.Armor;
 
-            skills[2].UseSkill(s.RealDamage());
+            Assert.True(skills[2].UseSkill(s.RealDamage()));
             skills[3].UseSkill(s.RealDamage());
             Assert.Equal(damage + 2, s.DamageMultiplier);
             Assert.Equal(speed + 2, s.IncreasedAttackSpeed);
