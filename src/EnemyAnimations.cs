@@ -35,7 +35,7 @@ public class EnemyAnimations : MonoBehaviour
         _attackAnimation = _animationPrefix + "_attack";
         _idleAnimation = _animationPrefix + "_idle";
         _deathAnimation = _animationPrefix + "_die";
-        StartCoroutine(UpdateDirection());
+        StartCoroutine("UpdateDirection");
         PlayWalk();
     }
 
@@ -106,7 +106,7 @@ public class EnemyAnimations : MonoBehaviour
         }
 
         _animator.Play(_deathAnimation);
-        StopCoroutine(UpdateDirection());
+        StopCoroutine("UpdateDirection");
     }
 
     /// <summary>
