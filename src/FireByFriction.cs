@@ -34,12 +34,12 @@ public class FireByFriction : Skill
             return false;
         }
         
-        // Transfers some of our physical damage to fire...
+        // Turns the damage to fire and raises it by the spec's percentage (one target only)...
         foreach (Enemy e in _availableEnemies)
         {
             foreach (Damage d in baseDamage) 
             {
-                d.Value *= FireDamageMultiplier(_currentLevel);
+                d.Value *= 1 + FireDamageMultiplier(_currentLevel);
                 d.Type = Damage.DamageType.FIRE;
             }
             
