@@ -173,6 +173,12 @@ public class Enemy : Detectable
     /// </summary>
     public void TakeDamage(Damage[] dmg, bool canMitigate = true)
     {
+        // A dead enemy takes no more hits: no new health bar, stats or floating text.
+        if (_isDead)
+        {
+            return;
+        }
+
         float totalMaxDmg = 0;
         foreach (Damage d in dmg)
         {
