@@ -89,6 +89,7 @@ public class Enemy : Detectable
 
     protected bool _isAttacking;
     protected bool _immobilized;
+    private IEnumerator _immobilizedTimer;
     protected bool _isSwinging;
 
     public string Name
@@ -550,7 +551,13 @@ public class Enemy : Detectable
         // Pauses pathing along with attacks; both resume after duration unless the enemy died
         // meanwhile.
         _pathFinder.IsPaused = true;
-        StartCoroutine(ImmobilizedDuration(duration));
+        // A new hold restarts the timer, so the timer of an earlier hold cannot end it early.
+        if (_immobilizedTimer != null)
+        {
+            StopCoroutine(_immobilizedTimer);
+        }
+        _immobilizedTimer = ImmobilizedDuration(duration);
+        StartCoroutine(_immobilizedTimer);
     }
 
     private IEnumerator ImmobilizedDuration(float duration)
