@@ -89,6 +89,7 @@ public class Enemy : Detectable
 
     protected bool _isAttacking;
     protected bool _immobilized;
+    private IEnumerator _immobilizedTimer;
     protected bool _isSwinging;
 
     public string Name
@@ -173,6 +174,12 @@ public class Enemy : Detectable
     /// </summary>
     public void TakeDamage(Damage[] dmg, bool canMitigate = true)
     {
+        // A dead enemy takes no more hits: no new health bar, stats or floating text.
+        if (_isDead)
+        {
+            return;
+        }
+
         float totalMaxDmg = 0;
         foreach (Damage d in dmg)
         {
@@ -499,6 +506,9 @@ public class Enemy : Detectable
                         dmg += d.Value;
                     }
                     TakeDamage(attacks, false);
+                    // A reflection that kills this enemy ends the loop, so no attack follows its death.
+                    if (_isDead)
+                        yield break;
                 }
 
 
@@ -541,7 +551,13 @@ public class Enemy : Detectable
         // Pauses pathing along with attacks; both resume after duration unless the enemy died
         // meanwhile.
         _pathFinder.IsPaused = true;
-        StartCoroutine(ImmobilizedDuration(duration));
+        // A new hold restarts the timer, so the timer of an earlier hold cannot end it early.
+        if (_immobilizedTimer != null)
+        {
+            StopCoroutine(_immobilizedTimer);
+        }
+        _immobilizedTimer = ImmobilizedDuration(duration);
+        StartCoroutine(_immobilizedTimer);
     }
 
     private IEnumerator ImmobilizedDuration(float duration)
