@@ -168,7 +168,7 @@ public class PathFinderController : MonoBehaviour
         // find closest
         foreach (IntVector2 v in _searchPoints)
         {
-            float dir = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( v.y - _currentPosition.y );
+            float dir = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( -v.y - _currentPosition.y );
 
             if (dir < dist)
             {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,6 +22,17 @@ namespace GameTests
             Assert.Equal(10, data.Stats.CurrentExperience);
             Assert.StartsWith("2 ", Ui.Get<Text>(InGameUI.Instance, "_dungeonLevel").text);
             Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void Job8_PlayerFirstHeadsForTheSectionCentreNearestItsStart()
+        {
+            DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            IntVector2 s = LevelGenerator.Instance.StartPosition(), goal = DungeonWorld.Player.GoalPosition;
+
+            int nearest = LevelGenerator.Instance.AllSectionCenters().Select(c => Mathf.Abs(c.x - s.x) + Mathf.Abs(c.y - s.y)).Where(d => d > 0).Min();
+            Assert.Equal(nearest, Mathf.Abs(goal.x - s.x) + Mathf.Abs(-goal.y - s.y));
         }
 
         [Theory]
