@@ -33,14 +33,21 @@ public class DynamicMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns only the node at (x, y), reset to cost 0; the array holds null when (x, y) is off
-    /// the map.
+    /// Returns the node at (x, y) and its eight neighbours, keeping their stored costs; cells never
+    /// set get a node of cost 0, and cells off the map are left out.
     /// </summary>
     public AStar.PathNode[] SurroundingNodes(int x, int y)
     {
         List<AStar.PathNode> retVal = new List<AStar.PathNode>();
 
-        retVal.Add(SetNode(x, y, 0));
+        for (int i = x - 1; i <= x + 1; ++i)
+        {
+            for (int j = y - 1; j <= y + 1; ++j)
+            {
+                if (i >= 0 && i < _mapWidth && j >= 0 && j < _mapHeight)
+                    retVal.Add(_map[i, j] ?? SetNode(i, j, 0));
+            }
+        }
 
         return retVal.ToArray();
     }

@@ -52,5 +52,21 @@ namespace GameTests
             Assert.Equal(chased, walkedTo);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void Job8_AChasingEnemySetToAvoidRaisesThePlayersCostOfItsCellAndTheEightAround()
+        {
+            PlayerData data = DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            Enemy e = DungeonWorld.OneEnemyNearStart(3);
+            data.Behaviour.BehaviourValues[e.Type] = -1f;
+
+            DungeonWorld.RunUntil(() => e._pathFinder.IsMoving, 8f);
+
+            IntVector2 c = e._pathFinder.CurrentPosition;
+            for (int x = -1; x <= 1; x++)
+                for (int y = -1; y <= 1; y++)
+                    Assert.Equal(100, DynamicMap.Instance.GetCost(c.x + x, c.y + y));
+        }
     }
 }
