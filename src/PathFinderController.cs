@@ -326,8 +326,12 @@ public class PathFinderController : MonoBehaviour
             v.Cost = 0;
         }
 
-        if ( _affectEnemyMap )
+        // The enemy map mark is undone once; MoveToNext then has no previous cell to undo.
+        if ( _affectEnemyMap && _currentNode != null )
+        {
             _currentNode.Cost -= 10;
+            _currentNode = null;
+        }
     }
 
     /// <summary>

@@ -46,6 +46,23 @@ namespace GameTests
         }
 
         [Fact]
+        public void ChasingEnemyMarksOnlyTheCellItStandsOnOnTheEnemyMap()
+        {
+            DungeonWorld.Start(10);
+            DungeonWorld.Dungeon();
+            Enemy e = DungeonWorld.OneEnemyNearStart(5);
+            int steps = 0;
+            e._pathFinder.ON_MOVE_COMPLETE += () => steps++;
+
+            DungeonWorld.RunUntil(() => steps >= 1 && e._pathFinder.IsMoving, 10f);
+
+            IntVector2 c = e._pathFinder.CurrentPosition;
+            for (int x = 0; x < LevelGenerator.Instance.Width + 2; x++)
+                for (int y = 0; y < LevelGenerator.Instance.Height + 2; y++)
+                    Assert.Equal(x == c.x && y == c.y ? 10 : 0, DynamicMap.Instance.GetEnemyCost(x, y));
+        }
+
+        [Fact]
         public void EnemyHitsAreResistedBlockedByArmourThornedBackAndSilencedByIntimidate()
         {
             PlayerData data = DungeonWorld.Start(10);
