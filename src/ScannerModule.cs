@@ -10,17 +10,18 @@ public class ScannerModule : MonoBehaviour
     protected bool _isScanning = false;
     protected float _scanInterval = 1.0f;
     protected List<Detectable> _scannedObjects = new List<Detectable>();
+    protected IEnumerator _scanRoutine;
 
     public virtual void StartScan()
     {
         _isScanning = true;
-        StartCoroutine(TimedScan());
+        StartCoroutine(_scanRoutine = TimedScan());
     }
 
     public virtual void StopScan()
     {
         _isScanning = false;
-        StopCoroutine(TimedScan());
+        StopCoroutine(_scanRoutine);
         _scannedObjects.Clear();
     }
 

@@ -38,5 +38,30 @@ namespace GameTests
                 Assert.Equal(start, marker);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void ScanStoppedMidwayReportsNothingAndARestartReportsOncePerInterval()
+        {
+            TestWorld.Start();
+            PlayerController pc = null;
+            Host.Build(() =>
+            {
+                pc = new GameObject("Player").AddComponent<PlayerController>();
+                pc._destinationMarker = new GameObject("Marker").transform;
+            });
+            pc.Init();
+            ScannerModule scanner = pc.GetComponent<ScannerModule>();
+            int scans = 0;
+            scanner.onScanComplete += objects => scans++;
+
+            Host.RunFor(0.5f);
+            scanner.StopScan();
+            Host.RunFor(1f);
+            Assert.Equal(0, scans);
+
+            scanner.StartScan();
+            Host.RunFor(2.2f);
+            Assert.Equal(2, scans);
+        }
     }
 }
