@@ -64,10 +64,10 @@ public class LevelGenerator: MonoBehaviour
             }
 
             // With a nonzero minRange, a pass adds its pick only if it is closer than minRange.
-            // With zero, every pass adds its pick.
+            // With zero, every pass that found one adds its pick.
             if (minRange != 0 && dist < minRange)
                 enemies.Add(curEnemy);
-            else if (minRange == 0)
+            else if (minRange == 0 && curEnemy != null)
                 enemies.Add(curEnemy);
         }
 

@@ -37,6 +37,18 @@ namespace GameTests
         }
 
         [Fact]
+        public void ClosestEnemiesAreOnlyTheLivingOnesThereAre()
+        {
+            DungeonWorld.Start(9);
+            DungeonWorld.Dungeon();
+            Enemy[] two = DungeonWorld.EnemiesNearStart(2, 3);
+            Host.Frame();
+            two[0].TakeDamage(new[] { new Damage(Damage.DamageType.PHYSICAL, 1e6f) });
+
+            Assert.Equal(new[] { two[1] }, LevelGenerator.Instance.GetClosestEnemy(2));
+        }
+
+        [Fact]
         public void DualWieldSwingsRightAndLeftInTurnAtHalfHitChanceAndThreeQuartersDamage()
         {
             PlayerData data = DungeonWorld.Start(9);
