@@ -54,17 +54,17 @@ public class BSPLeaf : Object
             ivList.Add(GetRandomPoint());
 
         List<IntVector2> pointsToBeRemoved = new List<IntVector2>();
-        foreach (IntVector2 point in ivList)
+        for (int index = 0; index < ivList.Count; index++)
         {
-            int index = ivList.IndexOf(point);
-            foreach (IntVector2 p in ivList)
+            IntVector2 point = ivList[index];
+            for (int i = 0; i < index; i++)
             {
-                if (index == ivList.IndexOf(p))
-                    continue;
+                IntVector2 p = ivList[i];
 
                 if (point.x == p.x && point.y == p.y)
                 {
                     pointsToBeRemoved.Add(p);
+                    break;
                 }
             }
         }

@@ -47,6 +47,16 @@ namespace GameTests
         }
 
         [Fact]
+        public void Job7_EnemiesRolledOnTheSameCellArePlacedOnce()
+        {
+            DungeonWorld.Start(130);
+            DungeonWorld.Dungeon();
+
+            var cells = LevelGenerator.Instance.Enemies.Select(e => Cell(e.transform)).ToList();
+            Assert.Equal(cells.Count, cells.Distinct().Count());
+        }
+
+        [Fact]
         public void AStarGoesRoundWallsAndAroundRaisedDynamicCosts()
         {
             TestWorld.Start();
