@@ -327,7 +327,7 @@ public class BSPLeaf : Object
         List<IntVector2> tempList = new List<IntVector2>();
         IntVector2 mindFuck = RoomPosition;
         mindFuck.x += RoomSize.x / 2;
-        mindFuck.y += RoomSize.y / 2;
+        mindFuck.y -= RoomSize.y / 2;
         tempList.Add(mindFuck);
 
         if (Children != null)
@@ -336,14 +336,14 @@ public class BSPLeaf : Object
             {
                 IntVector2 youAreFucked = leaf.RoomPosition;
                 youAreFucked.x += leaf.RoomSize.x / 2;
-                youAreFucked.y += leaf.RoomSize.y / 2;
+                youAreFucked.y -= leaf.RoomSize.y / 2;
                 tempList.Add(youAreFucked);
             }
             foreach (BSPLeaf leaf in Children[1].AllRooms())
             {
                 IntVector2 hellsOpen = leaf.RoomPosition;
                 hellsOpen.x += leaf.RoomSize.x / 2;
-                hellsOpen.y += leaf.RoomSize.y / 2;
+                hellsOpen.y -= leaf.RoomSize.y / 2;
                 tempList.Add(hellsOpen);
             }
         }

@@ -57,6 +57,16 @@ namespace GameTests
         }
 
         [Fact]
+        public void Job7_RoomCentresLieInsideTheLevel()
+        {
+            DungeonWorld.Start(7);
+            DungeonWorld.Dungeon();
+            LevelGenerator level = LevelGenerator.Instance;
+
+            Assert.All(level.AllRoomCenters(), c => Assert.True(c.x >= 0 && c.x < level.Width && c.y <= 0 && c.y > -level.Height, c.x + "," + c.y));
+        }
+
+        [Fact]
         public void AStarGoesRoundWallsAndAroundRaisedDynamicCosts()
         {
             TestWorld.Start();
