@@ -309,6 +309,8 @@ public class PathFinderController : MonoBehaviour
               "easetype",   iTween.EaseType.linear
             ));
         }
+        else
+            _isMoving = false;
     }
 
     public void StopITweens()
@@ -358,6 +360,13 @@ public class PathFinderController : MonoBehaviour
     private void ReachedGoal()
     {
         Game.Instance.PlayerReachedGoal();
+    }
+
+    void OnDestroy()
+    {
+        // PlayerData may already be gone during scene teardown.
+        if (PlayerData.Instance != null)
+            PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED -= OnBehavioursChanged;
     }
 
     void OnTriggerEnter(Collider c)
