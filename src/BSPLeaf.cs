@@ -54,17 +54,17 @@ public class BSPLeaf : Object
             ivList.Add(GetRandomPoint());
 
         List<IntVector2> pointsToBeRemoved = new List<IntVector2>();
-        foreach (IntVector2 point in ivList)
+        for (int index = 0; index < ivList.Count; index++)
         {
-            int index = ivList.IndexOf(point);
-            foreach (IntVector2 p in ivList)
+            IntVector2 point = ivList[index];
+            for (int i = 0; i < index; i++)
             {
-                if (index == ivList.IndexOf(p))
-                    continue;
+                IntVector2 p = ivList[i];
 
                 if (point.x == p.x && point.y == p.y)
                 {
                     pointsToBeRemoved.Add(p);
+                    break;
                 }
             }
         }
@@ -327,7 +327,7 @@ public class BSPLeaf : Object
         List<IntVector2> tempList = new List<IntVector2>();
         IntVector2 mindFuck = RoomPosition;
         mindFuck.x += RoomSize.x / 2;
-        mindFuck.y += RoomSize.y / 2;
+        mindFuck.y -= RoomSize.y / 2;
         tempList.Add(mindFuck);
 
         if (Children != null)
@@ -336,14 +336,14 @@ public class BSPLeaf : Object
             {
                 IntVector2 youAreFucked = leaf.RoomPosition;
                 youAreFucked.x += leaf.RoomSize.x / 2;
-                youAreFucked.y += leaf.RoomSize.y / 2;
+                youAreFucked.y -= leaf.RoomSize.y / 2;
                 tempList.Add(youAreFucked);
             }
             foreach (BSPLeaf leaf in Children[1].AllRooms())
             {
                 IntVector2 hellsOpen = leaf.RoomPosition;
                 hellsOpen.x += leaf.RoomSize.x / 2;
-                hellsOpen.y += leaf.RoomSize.y / 2;
+                hellsOpen.y -= leaf.RoomSize.y / 2;
                 tempList.Add(hellsOpen);
             }
         }

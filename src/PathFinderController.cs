@@ -168,7 +168,7 @@ public class PathFinderController : MonoBehaviour
         // find closest
         foreach (IntVector2 v in _searchPoints)
         {
-            float dir = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( v.y - _currentPosition.y );
+            float dir = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( -v.y - _currentPosition.y );
 
             if (dir < dist)
             {
@@ -309,6 +309,8 @@ public class PathFinderController : MonoBehaviour
               "easetype",   iTween.EaseType.linear
             ));
         }
+        else
+            _isMoving = false;
     }
 
     public void StopITweens()
@@ -326,8 +328,12 @@ public class PathFinderController : MonoBehaviour
             v.Cost = 0;
         }
 
-        if ( _affectEnemyMap )
+        // The enemy map mark is undone once; MoveToNext then has no previous cell to undo.
+        if ( _affectEnemyMap && _currentNode != null )
+        {
             _currentNode.Cost -= 10;
+            _currentNode = null;
+        }
     }
 
     /// <summary>
@@ -354,6 +360,13 @@ public class PathFinderController : MonoBehaviour
     private void ReachedGoal()
     {
         Game.Instance.PlayerReachedGoal();
+    }
+
+    void OnDestroy()
+    {
+        // PlayerData may already be gone during scene teardown.
+        if (PlayerData.Instance != null)
+            PlayerData.Instance.Behaviour.ON_BEHAVIOUR_WEIGHT_CHANGED -= OnBehavioursChanged;
     }
 
     void OnTriggerEnter(Collider c)

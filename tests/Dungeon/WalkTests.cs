@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +24,17 @@ namespace GameTests
             Assert.Empty(Host.Errors);
         }
 
+        [Fact]
+        public void Job8_PlayerFirstHeadsForTheSectionCentreNearestItsStart()
+        {
+            DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            IntVector2 s = LevelGenerator.Instance.StartPosition(), goal = DungeonWorld.Player.GoalPosition;
+
+            int nearest = LevelGenerator.Instance.AllSectionCenters().Select(c => Mathf.Abs(c.x - s.x) + Mathf.Abs(c.y - s.y)).Where(d => d > 0).Min();
+            Assert.Equal(nearest, Mathf.Abs(goal.x - s.x) + Mathf.Abs(-goal.y - s.y));
+        }
+
         [Theory]
         [InlineData(1f, true)]
         [InlineData(-1f, false)]
@@ -39,6 +51,22 @@ namespace GameTests
 
             Assert.Equal(chased, walkedTo);
             Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void Job8_AChasingEnemySetToAvoidRaisesThePlayersCostOfItsCellAndTheEightAround()
+        {
+            PlayerData data = DungeonWorld.Start(8);
+            DungeonWorld.Dungeon();
+            Enemy e = DungeonWorld.OneEnemyNearStart(3);
+            data.Behaviour.BehaviourValues[e.Type] = -1f;
+
+            DungeonWorld.RunUntil(() => e._pathFinder.IsMoving, 8f);
+
+            IntVector2 c = e._pathFinder.CurrentPosition;
+            for (int x = -1; x <= 1; x++)
+                for (int y = -1; y <= 1; y++)
+                    Assert.Equal(100, DynamicMap.Instance.GetCost(c.x + x, c.y + y));
         }
     }
 }
