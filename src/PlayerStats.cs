@@ -439,7 +439,7 @@ public class PlayerStats {
 	*/
 	public void TakeDamage(Damage[] damage) 
 	{
-		Vector3 ltrPos = GameObject.FindGameObjectWithTag("Player Collider").transform.position;
+		Vector3 playerPos = GameObject.FindGameObjectWithTag("Player Collider").transform.position;
 		String msgArmr = String.Empty;
 
 		//Apply armor resist.
@@ -447,9 +447,9 @@ public class PlayerStats {
             if (ON_ARMOR_BLOCK != null)
                 ON_ARMOR_BLOCK();
 			msgArmr = "Armor block";
-			UIWorldCanvas.Instance.ShowFloatingText(msgArmr, ltrPos + Vector3.up);
+			UIWorldCanvas.Instance.ShowFloatingText(msgArmr, playerPos + Vector3.up);
 		} else { //Not blocked by Armor? Take damage.
-            float physdRes = 0f; float decNum = 0f;
+            float resValue = 0f; float topDmg = 0f;
 
             Damage.DamageType mostDamageType = Damage.DamageType.PHYSICAL;
 
@@ -458,27 +458,27 @@ public class PlayerStats {
                 switch (damage[i].Type)
                 {
                     case Damage.DamageType.PHYSICAL:
-                        physdRes = ResistancePhysical;
+                        resValue = ResistancePhysical;
                         break;
                     case Damage.DamageType.BIO:
-                        physdRes = ResistanceBio;
+                        resValue = ResistanceBio;
                         break;
                     case Damage.DamageType.FIRE:
-                        physdRes = ResistanceFire;
+                        resValue = ResistanceFire;
                         break;
                     case Damage.DamageType.OCCULT:
-                        physdRes = ResistanceOccult;
+                        resValue = ResistanceOccult;
                         break;
                     default:
-                        physdRes = 0.0f;
+                        resValue = 0.0f;
                         break;
                 }
 
-                float resistedDamage = Global.CalculateResistDamage(damage[i].Value, physdRes);
+                float resistedDamage = Global.CalculateResistDamage(damage[i].Value, resValue);
 
-                if (resistedDamage > decNum)
+                if (resistedDamage > topDmg)
                 {
-                    decNum = resistedDamage;
+                    topDmg = resistedDamage;
                     mostDamageType = damage[i].Type;
                 }
 
