@@ -176,14 +176,14 @@ public class PlayerBehaviour
 	/// </summary>
 	public void SetBehaviourValueByType(EnemyDefinitions.EnemyType type, float value)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (EnemyDefinitions.EnemyType enemyType in this._values.BehaviourEnemies)
 		{
 			if (enemyType == type)
 			{
-				this._values.BehaviourValues[num] = value;
+				this._values.BehaviourValues[index] = value;
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -192,14 +192,14 @@ public class PlayerBehaviour
 	/// </summary>
 	public int GetEnemyBehaviourIndex(EnemyDefinitions.EnemyType type)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (EnemyDefinitions.EnemyType enemyType in this._values.BehaviourEnemies)
 		{
 			if (type == enemyType)
 			{
-				return num;
+				return index;
 			}
-			num++;
+			index++;
 		}
 		return -1;
 	}
