@@ -8,9 +8,7 @@ public static class Global{
     /// </summary>
     public static float CalculateResistDamage(float dmg, float res)
     {
-        float temp = dmg * (1 - res);
-
-       return temp;
+        return dmg * (1 - res);
     }
 
 }

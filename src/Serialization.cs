@@ -52,8 +52,7 @@ public class Serialization
             memStream.Seek(0, SeekOrigin.Begin);
 
             //Now deserialize and return the object.
-            T obj = (T)binForm.Deserialize(memStream);
-            return obj;
+            return (T)binForm.Deserialize(memStream);
         }
     }
 
