@@ -98,17 +98,17 @@ public class Skill
                 
             }
             
-        	bool foundEnemy = true;
+        	bool allDead = true;
             foreach (Enemy e in _availableEnemies)
             {
                 if (!e.IsDead)
                 {
-                    foundEnemy = false;
+                    allDead = false;
                     break;
                 }
             }
 
-            if (foundEnemy)
+            if (allDead)
             {
                 return false;
             }
