@@ -497,13 +497,11 @@ public class Enemy : Detectable
 
                 if (Random.value < PlayerData.Instance.Stats.ThornsChance)
                 {
-                    float dmg = 0;
                     foreach (Damage d in attacks)
                     {
                         // Scales the same Damage objects in place after the player has taken them,
                         // then reflects them at this enemy without resistances.
                         d.Value *= PlayerData.Instance.Stats.ThornsDamage;
-                        dmg += d.Value;
                     }
                     TakeDamage(attacks, false);
                     // A reflection that kills this enemy ends the loop, so no attack follows its death.
