@@ -14,12 +14,12 @@ public class Flux : Blade
 		base.Init (iLevel, grade);
 		this.IsUnique = true;
 		this._name = "Flux";
-		ItemProperty flames = new OccultDamage();
-		flames.Init(grade);
-		_properties.Add(flames);
-		ItemProperty ice = new FireDamage();
-		ice.Init(grade);
-		_properties.Add(ice);
+		ItemProperty occultDamage = new OccultDamage();
+		occultDamage.Init(grade);
+		_properties.Add(occultDamage);
+		ItemProperty fireDamage = new FireDamage();
+		fireDamage.Init(grade);
+		_properties.Add(fireDamage);
 		// This extra ToHit is of the type Upgrade skips, so later upgrades never reroll it.
 		ItemProperty hit = new ToHit();
 		hit.Init(grade);

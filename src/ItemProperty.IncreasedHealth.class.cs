@@ -10,10 +10,10 @@ public class IncreasedHealth : ItemProperty
     {
         // Int Range excludes its max: level 2 gives 10 to 49. Level 0 gives 0, which the floor
         // below lifts to 1.
-        int regenValue = UnityEngine.Random.Range(iLevel * 5, iLevel * 25);
+        int healthValue = UnityEngine.Random.Range(iLevel * 5, iLevel * 25);
         // Re-rolling only raises the stored value, never lowers it.
-        if (regenValue > _value)
-            _value = regenValue;
+        if (healthValue > _value)
+            _value = healthValue;
         if (_value < 1)
             _value = 1;
 
