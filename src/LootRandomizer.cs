@@ -25,7 +25,7 @@ public class LootRandomizer {
         {
             // Integer Random.Range excludes its maximum, so the roll is 1 or 2. That becomes 2–4
             // for bosses and 3–6 for Satan.
-            int goldDrop = (int)Random.Range(1, 3);
+            int goldDrop = Random.Range(1, 3);
 
             if (isSatan)
                 goldDrop *= 3;
