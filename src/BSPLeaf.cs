@@ -148,9 +148,9 @@ public class BSPLeaf : Object
         {
             IntVector2 actualSize = new IntVector2();
             // A section 20 wide gives a room 10 to 20 wide, rounded up.
-            float s = Random.Range((float)SectionSize.x / 2f, (float)SectionSize.x);
+            float sx = Random.Range((float)SectionSize.x / 2f, (float)SectionSize.x);
             float sy = Random.Range((float)SectionSize.y / 2f, (float)SectionSize.y);
-            actualSize.x = Mathf.CeilToInt(s);
+            actualSize.x = Mathf.CeilToInt(sx);
             actualSize.y = Mathf.CeilToInt(sy);
 
             IntVector2 vari = RoomSize - actualSize;
@@ -208,13 +208,13 @@ public class BSPLeaf : Object
     /// </summary>
     public IntVector2 SectionCenter()
     {
-        IntVector2 j = SectionPosition;
-        j.x += SectionSize.x / 2;
-        j.y -= SectionSize.y / 2;
-        j.y -= 1;
-        j.x += 1;
+        IntVector2 center = SectionPosition;
+        center.x += SectionSize.x / 2;
+        center.y -= SectionSize.y / 2;
+        center.y -= 1;
+        center.x += 1;
 
-        return j;
+        return center;
     }
 
     /// <summary>
@@ -262,13 +262,13 @@ public class BSPLeaf : Object
         }
         else
         {
-            GameObject m = GameObject.Instantiate(testPrefab) as GameObject;
-            m.transform.position = new Vector3(RoomPosition.x, 0f, RoomPosition.y);
-            m.transform.localScale = new Vector3(RoomSize.x, RoomSize.y, 1f);
-            m.transform.GetChild(0).GetComponent<Renderer>().material.color = new Color(Random.value, Random.value, Random.value);
-            m.name = "Room";
+            GameObject room = GameObject.Instantiate(testPrefab) as GameObject;
+            room.transform.position = new Vector3(RoomPosition.x, 0f, RoomPosition.y);
+            room.transform.localScale = new Vector3(RoomSize.x, RoomSize.y, 1f);
+            room.transform.GetChild(0).GetComponent<Renderer>().material.color = new Color(Random.value, Random.value, Random.value);
+            room.name = "Room";
 
-            m.transform.parent = parentContainer.transform;
+            room.transform.parent = parentContainer.transform;
         }
 
     }
@@ -325,26 +325,26 @@ public class BSPLeaf : Object
     public List<IntVector2> AllRoomCenters()
     {
         List<IntVector2> tempList = new List<IntVector2>();
-        IntVector2 mindFuck = RoomPosition;
-        mindFuck.x += RoomSize.x / 2;
-        mindFuck.y -= RoomSize.y / 2;
-        tempList.Add(mindFuck);
+        IntVector2 center = RoomPosition;
+        center.x += RoomSize.x / 2;
+        center.y -= RoomSize.y / 2;
+        tempList.Add(center);
 
         if (Children != null)
         {
             foreach (BSPLeaf leaf in Children[0].AllRooms())
             {
-                IntVector2 youAreFucked = leaf.RoomPosition;
-                youAreFucked.x += leaf.RoomSize.x / 2;
-                youAreFucked.y -= leaf.RoomSize.y / 2;
-                tempList.Add(youAreFucked);
+                IntVector2 leafCenter = leaf.RoomPosition;
+                leafCenter.x += leaf.RoomSize.x / 2;
+                leafCenter.y -= leaf.RoomSize.y / 2;
+                tempList.Add(leafCenter);
             }
             foreach (BSPLeaf leaf in Children[1].AllRooms())
             {
-                IntVector2 hellsOpen = leaf.RoomPosition;
-                hellsOpen.x += leaf.RoomSize.x / 2;
-                hellsOpen.y -= leaf.RoomSize.y / 2;
-                tempList.Add(hellsOpen);
+                IntVector2 leafCenter = leaf.RoomPosition;
+                leafCenter.x += leaf.RoomSize.x / 2;
+                leafCenter.y -= leaf.RoomSize.y / 2;
+                tempList.Add(leafCenter);
             }
         }
 
@@ -356,10 +356,10 @@ public class BSPLeaf : Object
     /// </summary>
     public void BuildCenterCursor(GameObject testPrefab, GameObject parentContainer)
     {
-        IntVector2 thisvectah = SectionCenter();
+        IntVector2 center = SectionCenter();
         Vector3 newPos = Vector3.zero;
-        newPos.x = thisvectah.x;
-        newPos.z = thisvectah.y;
+        newPos.x = center.x;
+        newPos.z = center.y;
 
         GameObject testMesh = GameObject.Instantiate(testPrefab, newPos, Quaternion.identity) as GameObject;
         testMesh.transform.parent = parentContainer.transform;
