@@ -168,12 +168,12 @@ public class PathFinderController : MonoBehaviour
         // find closest
         foreach (IntVector2 v in _searchPoints)
         {
-            float dir = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( -v.y - _currentPosition.y );
+            float curDist = Mathf.Abs( v.x - _currentPosition.x ) + Mathf.Abs( -v.y - _currentPosition.y );
 
-            if (dir < dist)
+            if (curDist < dist)
             {
                 closestIndex = _searchPoints.IndexOf(v);
-                dist = dir;
+                dist = curDist;
             }
         }
 
@@ -374,8 +374,8 @@ public class PathFinderController : MonoBehaviour
         if (    c.GetComponent<Goal>() != null )
         {
             // The user has reached the goal, go to pursuit:
-            Goal s = c.GetComponent<Goal>();
-            EnterPursuit(LevelGenerator.WorldToGridOffset(s.transform.position));
+            Goal goal = c.GetComponent<Goal>();
+            EnterPursuit(LevelGenerator.WorldToGridOffset(goal.transform.position));
         }
     }
 }

@@ -105,7 +105,7 @@ public class RoomPopulator : MonoBehaviour
         }
 
         // Find the point farthest from the goal:
-        IntVector2 closestPoint = potentialStartPositions[0];
+        IntVector2 farthestPoint = potentialStartPositions[0];
         float dist              = 0;
 
         for (int i = 0; i < potentialStartPositions.Length; ++i)
@@ -116,11 +116,11 @@ public class RoomPopulator : MonoBehaviour
             if (tempDist > dist)
             {
                 dist = tempDist;
-                closestPoint = potentialStartPositions[i];
+                farthestPoint = potentialStartPositions[i];
             }
         }
 
-        _startPosition = closestPoint;
+        _startPosition = farthestPoint;
 
         if (placeLadder)
             InstantiateResource("Environment/ladder", _startPosition, false);
