@@ -148,8 +148,8 @@ public class BSPLeaf : Object
         {
             IntVector2 actualSize = new IntVector2();
             // A section 20 wide gives a room 10 to 20 wide, rounded up.
-            float sx = Random.Range((float)SectionSize.x / 2f, (float)SectionSize.x);
-            float sy = Random.Range((float)SectionSize.y / 2f, (float)SectionSize.y);
+            float sx = Random.Range(SectionSize.x / 2f, SectionSize.x);
+            float sy = Random.Range(SectionSize.y / 2f, SectionSize.y);
             actualSize.x = Mathf.CeilToInt(sx);
             actualSize.y = Mathf.CeilToInt(sy);
 
@@ -224,7 +224,7 @@ public class BSPLeaf : Object
     {
         if (Children != null)
         {
-            GameObject cor = GameObject.Instantiate(testPrefab) as GameObject;
+            GameObject cor = GameObject.Instantiate(testPrefab);
             cor.transform.position = new Vector3(CorridorConnection.Position.x, 0f, CorridorConnection.Position.y);
             cor.transform.localScale = new Vector3(CorridorConnection.Size.x, CorridorConnection.Size.y, 1f);
             cor.name = "Corridor";
@@ -241,7 +241,7 @@ public class BSPLeaf : Object
         List<IntVector2> roomCenters = AllRoomCenters();
         foreach (IntVector2 center in roomCenters)
         {
-            GameObject rc = GameObject.Instantiate(prefab) as GameObject;
+            GameObject rc = GameObject.Instantiate(prefab);
             rc.transform.position = new Vector3(center.x, 0f, center.y);
             rc.name = "Room Center";
 
@@ -262,7 +262,7 @@ public class BSPLeaf : Object
         }
         else
         {
-            GameObject room = GameObject.Instantiate(testPrefab) as GameObject;
+            GameObject room = GameObject.Instantiate(testPrefab);
             room.transform.position = new Vector3(RoomPosition.x, 0f, RoomPosition.y);
             room.transform.localScale = new Vector3(RoomSize.x, RoomSize.y, 1f);
             room.transform.GetChild(0).GetComponent<Renderer>().material.color = new Color(Random.value, Random.value, Random.value);
@@ -361,7 +361,7 @@ public class BSPLeaf : Object
         newPos.x = center.x;
         newPos.z = center.y;
 
-        GameObject testMesh = GameObject.Instantiate(testPrefab, newPos, Quaternion.identity) as GameObject;
+        GameObject testMesh = GameObject.Instantiate(testPrefab, newPos, Quaternion.identity);
         testMesh.transform.parent = parentContainer.transform;
 
         if (Children != null)

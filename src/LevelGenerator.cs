@@ -289,7 +289,7 @@ public class LevelGenerator: MonoBehaviour
                     eAngles.y = (90 * cRotIndex);
 
                     // Instantiate The Tile:
-                    GameObject floor = (GameObject)Instantiate(_floorPrefab[cTileIndex], floorPos, Quaternion.Euler(eAngles));
+                    GameObject floor = Instantiate(_floorPrefab[cTileIndex], floorPos, Quaternion.Euler(eAngles));
                     floor.name = "Floor";
                     floor.transform.parent = container.transform;
 
@@ -307,7 +307,7 @@ public class LevelGenerator: MonoBehaviour
                         // degrees.
                         newRot.y = Random.Range(0, 359);
 
-                        GameObject deco = (GameObject)Instantiate(_floorDecoPrefab[decoIndex], floorPos, Quaternion.Euler(newRot), _rootContainer);
+                        GameObject deco = Instantiate(_floorDecoPrefab[decoIndex], floorPos, Quaternion.Euler(newRot), _rootContainer);
                     }
                 } else
                 {
@@ -318,7 +318,7 @@ public class LevelGenerator: MonoBehaviour
                     eAngles.y = (90 * cRotIndex);
 
                     // Instantiate The Wall:
-                    GameObject wall = (GameObject)Instantiate(_wallPrefab, floorPos, Quaternion.Euler(eAngles));
+                    GameObject wall = Instantiate(_wallPrefab, floorPos, Quaternion.Euler(eAngles));
                     wall.name = "Wall";
                     wall.transform.parent = container.transform;
 
