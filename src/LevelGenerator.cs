@@ -234,9 +234,7 @@ public class LevelGenerator: MonoBehaviour
     public IntVector2 RandomSectionCenter()
     {
         List<IntVector2> centers = _rootLeaf.AllSectionCenters();
-        IntVector2 chosenCenter = centers[Random.Range(0, centers.Count)];
-
-        return chosenCenter;
+        return centers[Random.Range(0, centers.Count)];
     }
 
     public List<IntVector2> AllSectionCenters()

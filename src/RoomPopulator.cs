@@ -139,9 +139,7 @@ public class RoomPopulator : MonoBehaviour
             kills = Random.Range(0, kills + 1);
         }
 
-        string path = "Enemies/" + PlayerData.Instance.Stats.MonsterSeeds[kills].ToString();
-
-        return path;
+        return "Enemies/" + PlayerData.Instance.Stats.MonsterSeeds[kills].ToString();
     }
 
     private string BossPath()
