@@ -422,7 +422,7 @@ public class InGameUI : MonoBehaviour {
 	void UpdateWarptimeText(int warptime) {
 		UpdateTimewarp();
 		// A full bar means 720 units of warp time; for example, 360 shows as half.
-		_timewarpBar.fillAmount = ((float)warptime) / ((float)720f);
+		_timewarpBar.fillAmount = ((float)warptime) / 720f;
 	}
 
 	/// <summary>

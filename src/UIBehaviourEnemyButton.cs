@@ -60,7 +60,7 @@ public class UIBehaviourEnemyButton : MonoBehaviour {
             GameObject go = Resources.Load(_enemyPrefabPath) as GameObject;
             // Requires the prefab to exist and to carry an Enemy component; otherwise this line
             // throws.
-            Enemy enemy = (go).GetComponent<Enemy>();
+            Enemy enemy = go.GetComponent<Enemy>();
 
             _iconImage.sprite = enemy.IconImage;
         } else {

@@ -76,7 +76,7 @@ public class UIBehaviourMod : MonoBehaviour {
 
         int enemyType = enemyButton.GetType();
         GameObject go = Resources.Load(enemyButton.EnemyPrefabPath) as GameObject;
-        Enemy e = (go).GetComponent<Enemy>();
+        Enemy e = go.GetComponent<Enemy>();
 
 
         float behaviourValue = PlayerData.Instance.Behaviour.GetBehaviourValueByType(enemyType);
