@@ -7,8 +7,7 @@ public class CutsceneMoveIn : MonoBehaviour
 
     private void Start()
     {
-        Vector3 position = _target.transform.position;
-        Vector3 newPosition = position;
+        Vector3 newPosition = _target.transform.position;
         // The end x is absolute, -1 plus the offset, not relative to where the target starts; y
         // and z stay as they are.
         newPosition.x = -1 + _offset;

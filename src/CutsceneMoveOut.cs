@@ -6,8 +6,7 @@ public class CutsceneMoveOut : MonoBehaviour
 
     private void Start()
     {
-        Vector3 position = _target.transform.position;
-        Vector3 newPosition = position;
+        Vector3 newPosition = _target.transform.position;
         // Slides the target 6 units left of wherever it starts.
         newPosition.x -= 6;
         iTween.MoveTo(_target, iTween.Hash("position", newPosition, "time", 1.22f, "easetype", iTween.EaseType.easeInOutExpo));
