@@ -263,16 +263,16 @@ public class UIInventoryPopup : MonoBehaviour {
 	/// </summary>
 	public void OpenUpgradeDialog () {
 		int itemGrade = _currentSelectedItem.Grade;
-		int difficulty = PlayerData.Instance.Stats.DifficultyLevel + 2;
+		int maxGrade = PlayerData.Instance.Stats.DifficultyLevel + 2;
 
-		if (itemGrade >= difficulty) {
+		if (itemGrade >= maxGrade) {
 			_upgradeErrorDialog.SetActive (true);
-			_upgradeErrorText.text = "Item cannot be upgraded at this time.\n Current grade: " + itemGrade + "/" + difficulty;
+			_upgradeErrorText.text = "Item cannot be upgraded at this time.\n Current grade: " + itemGrade + "/" + maxGrade;
 		} else {
 			_upgradeDialog.SetActive (true);
 			// The price is the current grade times 100. Example: grade 3 costs 300 coins.
 			int value = _currentSelectedItem.Grade * 100;
-			_upgradeText.text = "Current grade: " + itemGrade + "/" + difficulty + "\nUpgrade item for\n" + value + " coins?";
+			_upgradeText.text = "Current grade: " + itemGrade + "/" + maxGrade + "\nUpgrade item for\n" + value + " coins?";
 		}
 	}
 
